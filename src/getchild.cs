@@ -1,0 +1,28 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class getchild : MonoBehaviour {
+
+	public bool read;
+	void Start () {
+	RaycastHit hit;
+	Vector3 origin = transform.position;
+	origin.y--;
+
+	Vector3 dir = new Vector3(0,1,0);
+	if(Physics.Raycast(origin,dir,out hit))//max = the closest point's
+	{
+
+		transform.parent=hit.transform;
+			
+
+	}
+		DestroyImmediate(this);
+	}
+	
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

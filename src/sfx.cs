@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class sfx : MonoBehaviour {
+
+	public GameObject obj;
+
+	void Start() {
+	}
+
+	void Update() {
+	}
+
+	/// <summary>
+	/// Each spawned copy is removed after 3 seconds.
+	/// </summary>
+	public void sf() {
+		GameObject a = Instantiate(obj, transform.position, Quaternion.identity) as GameObject;
+		Destroy(a, 3f);
+	}
+}
