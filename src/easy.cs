@@ -368,7 +368,7 @@ public class easy : MonoBehaviour {
 	public void Create_Perso(int iam){
 		
 		GameObject spawnArea = start_pos[GameManager.me.inlevel%start_pos.Length];
-		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inperso].iam, Vector3.zero , spawnArea.transform.rotation) as GameObject;
+		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inperso].iam, spawnArea.transform.position , spawnArea.transform.rotation) as GameObject;
 		obj_persox.GetComponent<Basic_anim>().iam = iam ;
 		this.iam = obj_persox ;
 		player = obj_persox ;
@@ -935,5 +935,7 @@ public class easy : MonoBehaviour {
 	
 	void LateUpdate () {
 		
+		// ChangeCam swaps at most once a frame.
+		canchange = false ;
 	}
 }

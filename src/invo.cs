@@ -132,8 +132,8 @@ public class invo : MonoBehaviour
 
 	}
 	/// <summary>
-	/// The id is never written to GameManager.me.item_bag here. It only gets a card when
-	/// Loot_Direct is on, and iam must be a valid index into all.
+	/// Puts the given id into GameManager.me.item_bag. It only gets a card when Loot_Direct is
+	/// on, and iam must be a valid index into all.
 	/// </summary>
 	public void drop_this_loot(int iam)
 	{
@@ -144,6 +144,7 @@ public class invo : MonoBehaviour
 		}
 
 		
+		GameManager.me.item_bag.Add(iam);
 		if (Loot_Direct==true) {
 			igot.Add(iam );
 			List<int> go = new List<int>();

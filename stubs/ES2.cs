@@ -177,15 +177,18 @@ public class ES2Writer : IDisposable
 		es2Type.Write(data, this);
 	}
 
+	// A list or array goes as its count (-1 for null), then each item through Write<T>.
 	public void Write<T>(List<T> data)
 	{
-		writer.Write(data.Count);
+		writer.Write(data == null ? -1 : data.Count);
+		if (data == null) return;
 		foreach (T item in data) Write<T>(item);
 	}
 
 	public void Write<T>(T[] data)
 	{
-		writer.Write(data.Length);
+		writer.Write(data == null ? -1 : data.Length);
+		if (data == null) return;
 		foreach (T item in data) Write<T>(item);
 	}
 
@@ -216,6 +219,7 @@ public class ES2Reader : IDisposable
 	public List<T> ReadList<T>()
 	{
 		int count = reader.ReadInt32();
+		if (count < 0) return null;
 		var list = new List<T>(count);
 		for (int i = 0; i < count; i++) list.Add(Read<T>());
 		return list;
@@ -224,6 +228,7 @@ public class ES2Reader : IDisposable
 	public T[] ReadArray<T>()
 	{
 		int count = reader.ReadInt32();
+		if (count < 0) return null;
 		var array = new T[count];
 		for (int i = 0; i < count; i++) array[i] = Read<T>();
 		return array;

@@ -29,15 +29,15 @@ public abstract class World : IDisposable
 
 public static class Scenes
 {
-	// The GameManager prefab as the Resources folder holds it: ES2Init and GameManager, 40 levels.
+	// The GameManager prefab as the Resources folder holds it: ES2Init and GameManager, levels 0..40 (index = level number).
 	public static GameObject GameManagerPrefab()
 	{
 		var p = Host.Prefab("GameManager");
 		p.AddComponent<ES2Init>();
 		p.AddComponent<AudioSource>();
 		var gm = p.AddComponent<GameManager>();
-		gm.lvl = new System.Collections.Generic.List<int>(new int[40]);
-		gm.lvl_star = new System.Collections.Generic.List<int>(new int[40]);
+		gm.lvl = new System.Collections.Generic.List<int>(new int[41]);
+		gm.lvl_star = new System.Collections.Generic.List<int>(new int[41]);
 		gm.custom_skin = new System.Collections.Generic.List<int>();
 		gm.item_bag = new System.Collections.Generic.List<int>();
 		gm.item_stuff = new System.Collections.Generic.List<int>();

@@ -342,6 +342,27 @@ namespace UnityEngine
 			return go;
 		}
 
+		// Unity's serializer gives every serialized field of a new script a value: "" for strings, empty
+		// arrays and lists, a new instance of a [Serializable] class.
+		internal static void InitSerialized(object o, int depth = 0)
+		{
+			for (var t = o.GetType(); t != null && !Engine(t); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(o) != null) continue;
+					var ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsAbstract && !ft.IsGenericType)
+					{
+						var n = Activator.CreateInstance(ft);
+						if (!Engine(ft)) InitSerialized(n, depth + 1);
+						f.SetValue(o, n);
+					}
+				}
+		}
+
 		static bool Engine(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
 
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)

@@ -71,7 +71,7 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
+		public static T CreateInstance<T>() where T : ScriptableObject, new() { var o = new T(); Host.InitSerialized(o); return o; }
 	}
 
 	public sealed class GameObject : Object
@@ -117,6 +117,7 @@ namespace UnityEngine
 		public Component AddComponent(Type t)
 		{
 			var c = (Component)Activator.CreateInstance(t);
+			Host.InitSerialized(c);
 			c.gameObject = this;
 			components.Add(c);
 			if (inScene && !Host.building && activeInHierarchy) Host.WakeComponent(c);

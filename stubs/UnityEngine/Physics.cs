@@ -173,6 +173,7 @@ namespace UnityEngine
 			foreach (var c in Colliders(mask))
 			{
 				var b = c.bounds;
+				if (radius == 0 && b.Contains(ray.origin)) continue;   // a ray starting inside a collider does not hit it
 				b.Expand(radius * 2);
 				float d;
 				if (b.IntersectRay(ray, out d) && d <= max)

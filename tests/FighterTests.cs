@@ -1,0 +1,105 @@
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class FighterTests : World
+{
+	[Fact]
+	public void J27_a_hit_fighter_dies_past_zero_a_bot_pays_and_is_replaced_the_player_ends_the_level()
+	{
+		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });
+		Host.Seconds(0.3f);
+		var bot = Level.Named("bot(Clone)")[0];
+		var p = e.scriptplayer;
+		bot.SendMessage("takedmg", p);   // as a sword does
+		bot.SendMessage("takedmg", p);   // still invulnerable
+		Assert.Equal(3, bot.life);
+		Assert.Equal("Base Layer.hit", bot.meca.currentState);
+		Host.Seconds(0.1f);
+		bot.SendMessage("takedmg_direct", 3);
+		Assert.False(bot.dead);
+		int score = e.score;
+		bot.SendMessage("takedmg", p);
+		Assert.True(bot.dead);
+		Assert.Equal(1, GameManager.me.ilvl);
+		Assert.Equal(1, GameManager.me.fakeloot);
+		Assert.InRange(e.score - score, 188, 319);
+		Host.Seconds(2.9f);
+		Assert.True(bot);
+		Host.Seconds(0.1f);
+		Assert.False(bot);
+		Assert.Single(Level.Named("bot(Clone)"));
+
+		p.SendMessage("takedmg_direct2", 6);
+		Assert.Equal("Base Layer.dead", p.meca.currentState);
+		Host.Seconds(1.45f);
+		Assert.Equal(0, Level.Ends);
+		Host.Seconds(0.1f);
+		Assert.Equal(1, Level.Ends);
+	}
+
+	[Fact]
+	public void J27_a_state_with_the_start_behaviour_runs_its_action_and_Food_drains_energy()
+	{
+		var e = Level.Make(l => l.create_player = true);
+		Host.Seconds(0.3f);
+		var p = e.scriptplayer;
+		var sw = Host.Child(p.gameObject, "sword", typeof(BoxCollider), typeof(sword)).GetComponent<sword>();
+		p.Energie = 5;
+		p.meca.AddBehaviour("atk", Level.Ser(new start { check = new Basic_anim.Anim { Energie_cost = 2, stop_move = true, ready = true, soundFX = new AudioClip() } }));
+		p.meca.Play("atk");   // the first callback only finds its Basic_anim
+		p.meca.Play("move");
+		p.meca.Play("atk");
+		Assert.Equal(3, p.Energie);
+		Assert.False(p.can_move);
+		Assert.True(sw.ready);
+		Assert.True(p.odio.isPlaying);
+		p.meca.Play("move");
+		Assert.True(p.can_move);
+		Assert.False(sw.ready);
+
+		p.Energie = 2;
+		Host.Seconds(9);
+		Assert.Equal(1, p.Energie);
+		Assert.False(e.isfinish);
+		Host.Seconds(9);
+		Assert.True(e.isfinish);
+	}
+
+	[Fact]
+	public void J29_the_turret_shoots_a_Player_in_its_trigger_dies_and_repops_and_goes_when_far()
+	{
+		var tp = Host.Prefab("tur", typeof(SphereCollider), typeof(Animator), typeof(Use), typeof(tourelle));
+		var t = tp.GetComponent<tourelle>();
+		t.meca = tp.GetComponent<Animator>();
+		t.action = Level.Ser(tp.GetComponent<Use>());
+		t.action.addscore = new Vector2(10, 11);
+		var e = Level.Make(l => { l.create_player = true; l.repop1 = tp; l.repop2 = Host.Prefab("lion", typeof(ondistance)); });
+		Host.Seconds(0.3f);
+		t = Object.Instantiate(tp, new Vector3(10, 0, 5), Quaternion.identity).GetComponent<tourelle>();
+		Object.Instantiate(e.repop2);
+		var col = e.player.GetComponent<Collider>();
+		t.SendMessage("OnTriggerEnter", col);
+		Host.Seconds(1.5f);
+		Assert.Equal(4, e.scriptplayer.life);
+		Assert.Equal(10, e.score);
+		Assert.True(t.transform.forward.z < -0.9f);
+		t.SendMessage("OnTriggerExit", col);
+		Host.Seconds(3);
+		Assert.Equal(4, e.scriptplayer.life);
+
+		t.SendMessage("takedmg");
+		Assert.Equal("Base Layer.dead", t.meca.currentState);
+		Assert.False(t.GetComponent<Collider>().enabled);
+		Host.Seconds(1.5f);
+		Assert.False(t);
+		t = Object.FindObjectOfType<tourelle>();
+		Assert.Contains(t.transform.position.x, new[] { 10f, 20f });
+
+		e.player.transform.position = new Vector3(100, 0, 0);
+		Host.Frame();
+		Assert.False(t);
+		Assert.Single(Object.FindObjectsOfType<tourelle>());
+		Assert.Equal(new Vector3(30, 0, 0), Object.FindObjectOfType<ondistance>().transform.position);
+	}
+}
