@@ -86,7 +86,8 @@ public class Ending : MonoBehaviour
 			yield return new WaitForSeconds (0.25f);
 			if (GameManager.me.pub_ready) {
 				SA_Singleton<AndroidAdMobController>.instance.ShowInterstitialAd ();
-				// after_pub runs on GameManager 60 s after the ad.
+				GameManager.me.pub_ready = false;
+				// No other ad until after_pub, run on GameManager 60 s after this one, re-arms pub_ready.
 				GameManager.me.Invoke ("after_pub", 60f);
 			}
 			yield return new WaitForSeconds (0.25f);

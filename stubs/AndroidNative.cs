@@ -31,12 +31,12 @@ public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
 public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 {
-	// host-side: every call asked of the ad service, in order: "Init(id)", "SetInterstisialsUnitID(id)",
+	// host-side: every call asked of the ad service, in order: "Init <id>", "SetInterstisialsUnitID <id>",
 	// "LoadInterstitialAd", "ShowInterstitialAd". Static, so it outlives the controller object.
 	public static List<string> calls = new List<string>();
 
-	public void Init(string id) { Record("Init(" + id + ")"); }
-	public void SetInterstisialsUnitID(string id) { Record("SetInterstisialsUnitID(" + id + ")"); }
+	public void Init(string id) { Record("Init " + id); }
+	public void SetInterstisialsUnitID(string id) { Record("SetInterstisialsUnitID " + id); }
 	public void LoadInterstitialAd() { Record("LoadInterstitialAd"); }
 	public void ShowInterstitialAd() { Record("ShowInterstitialAd"); }
 

@@ -3,9 +3,9 @@
 // DORotate (RotateMode); Image DOColor. Tweens advance with game time (Time.deltaTime) from a hidden
 // updater object ("[DOTween]") kept across scene loads and made again if it was destroyed. As in DOTween:
 // a tween takes its start value when it starts running (standing alone: at once; in a Sequence: when its
-// turn comes) and keeps it for every loop (each loop restarts from it); the default ease is OutQuad; a
-// tween ends exactly on its end value; a zero duration applies at once; a tween whose target was
-// destroyed is dropped.
+// turn comes) and keeps it for every loop (each loop restarts from it); the ease is OutQuad (DOTween's
+// default) for every tween; a tween ends exactly on its end value; a zero duration applies at once; a tween
+// whose target was destroyed is dropped.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -11,9 +11,10 @@ using UnityEngine;
 public static class ES2
 {
 	// File layout: int count, then per tag: string tag, int length, bytes.
-	// A tag's bytes: byte kind (0 one value, 1 list, 2 array), byte type key, then the data.
-	const int Single = 0, ListKind = 1, ArrayKind = 2;
+	// A tag's bytes: byte kind (0 one value, 1 list), byte type key, then the data.
+	const int Single = 0, ListKind = 1;
 
+	// host-side: where the save file is.
 	public static string FilePath { get { return Path.Combine(Application.persistentDataPath, "save.es2"); } }
 
 	public static void Save<T>(T value, string tag)
@@ -26,11 +27,6 @@ public static class ES2
 		Store(tag, ListKind, typeof(T), w => w.Write<T>(value));
 	}
 
-	public static void Save<T>(T[] value, string tag)
-	{
-		Store(tag, ArrayKind, typeof(T), w => w.Write<T>(value));
-	}
-
 	public static T Load<T>(string tag)
 	{
 		return Fetch(tag, Single, typeof(T), r => r.Read<T>());
@@ -41,20 +37,9 @@ public static class ES2
 		return Fetch(tag, ListKind, typeof(T), r => r.ReadList<T>());
 	}
 
-	public static T[] LoadArray<T>(string tag)
-	{
-		return Fetch(tag, ArrayKind, typeof(T), r => r.ReadArray<T>());
-	}
-
 	public static bool Exists(string tag)
 	{
 		return ReadFile().ContainsKey(tag);
-	}
-
-	public static void Delete(string tag)
-	{
-		var entries = ReadFile();
-		if (entries.Remove(tag)) WriteFile(entries);
 	}
 
 	static void Store(string tag, int kind, Type type, Action<ES2Writer> write)

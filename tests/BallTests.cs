@@ -4,6 +4,10 @@ using Xunit;
 
 public class BallTests : World
 {
+	easy e;
+	AnimationManager p1, p2;
+	Collider out1, out2;
+
 	static AnimationManager Player(int team, float z)
 	{
 		var p = new GameObject("player" + team, typeof(Animator), typeof(CharacterController), typeof(Text)).AddComponent<AnimationManager>();
@@ -12,20 +16,16 @@ public class BallTests : World
 		p.txt = p.GetComponent<Text>();
 		p.startpos = new GameObject("start").transform;
 		p.service_pos = new GameObject("serve").transform;
-		p.target = new GameObject("spot").gameObject;
+		p.target = new GameObject("spot");
 		p.startpos.position = new Vector3(0, 0, z);
 		p.service_pos.position = new Vector3(1, 0, 2 * z);
 		p.target.transform.position = new Vector3(0, 0, z + 3);
 		return p;
 	}
 
-	[Fact]
-	public void J31_balls_out_score_reset_the_players_and_the_4th_point_ends_the_match()
+	void Match()
 	{
 		Host.AddResource("Canvas_end", Host.Prefab("Canvas_end"));
-		easy e = null;
-		AnimationManager p1 = null, p2 = null;
-		Collider out1 = null, out2 = null;
 		Host.Build(() =>
 		{
 			e = Arena.Level();
@@ -39,10 +39,19 @@ public class BallTests : World
 			p1 = Player(1, -5);
 			p2 = Player(2, 5);
 		});
-		System.Action<Collider> land = c => e.ball.SendMessage("OnCollisionEnter", new Collision(c, Vector3.zero));
 		Host.Frame();
+	}
 
-		land(out2);
+	void Land(Collider c, int times = 1)
+	{
+		for (int i = 0; i < times; i++) e.ball.SendMessage("OnCollisionEnter", new Collision(c, Vector3.zero));
+	}
+
+	[Fact]
+	public void J31_balls_out_score_reset_the_players_and_the_4th_point_ends_the_match()
+	{
+		Match();
+		Land(out2);
 		Assert.Equal("15", e.txt_p1.text);
 		Assert.True(e.son_sifflet.isPlaying);
 		Assert.Equal(p1.service_pos.position, p1.transform.position);   // the serving side's server holds the ball
@@ -54,14 +63,20 @@ public class BallTests : World
 		Assert.Equal("Move", p2.state);
 		Assert.True(p2.transform.position.z > 5);
 
-		land(out1);
+		Land(out1);
 		Assert.Equal("15", e.txt_p2.text);
-		land(out2);
-		land(out2);
+		Land(out2, 2);
 		Assert.Null(GameObject.Find("Canvas_end(Clone)"));
-		land(out2);
+		Land(out2);
 		Assert.Equal("game", e.txt_p1.text);
 		Assert.True(e.youwin);
+		Assert.NotNull(GameObject.Find("Canvas_end(Clone)"));
+
+		Host.Reset();
+		Match();
+		Land(out1, 4);
+		Assert.Equal("game", e.txt_p2.text);
+		Assert.False(e.youwin);
 		Assert.NotNull(GameObject.Find("Canvas_end(Clone)"));
 	}
 }

@@ -13,22 +13,22 @@ public class CarTests : World
 			l.car.transform.position = new Vector3(50, 0, 0);
 			l.cam_car = new GameObject("cam_car", typeof(Camera), typeof(Cam_follow));
 			l.cam_car.SetActive(false);
-			l.cam_player = new GameObject("cam_player");
-			l.Control_car = new GameObject("Control_car");
+			l.cam_player = new GameObject("cam_p");
+			l.Control_car = new GameObject("cc");
 			l.Control_car.SetActive(false);
-			l.Control_player = new GameObject("Control_player");
-			l.Control_enter = new GameObject("Control_enter");
+			l.Control_player = new GameObject("cp");
+			l.Control_enter = new GameObject("ce");
 			l.pos_out = Level.Spot("out", 40);
 			l.explosion = Host.Prefab("boom");
-			l.son_take_bonus = new GameObject("son", typeof(AudioSource)).GetComponent<AudioSource>();
-			l.bt_boost = new GameObject("boost", typeof(ETCButton)).GetComponent<ETCButton>();
+			l.son_take_bonus = new GameObject("son").AddComponent<AudioSource>();
+			l.bt_boost = new GameObject("boost").AddComponent<ETCButton>();
 			l.bt_boost.activated = l.bt_boost.visible = false;
 			l.sprite = new[] { new Sprite() };
 		});
 	}
 
 	[Fact]
-	public void J30_ChangeCam_swaps_to_the_car_and_back_and_the_car_camera_trails_the_car()
+	public void J30_ChangeCam_swaps_to_the_car_and_back_the_car_camera_trails_it()
 	{
 		var e = CarLevel();
 		Host.Seconds(0.3f);

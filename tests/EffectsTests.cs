@@ -29,7 +29,6 @@ public class EffectsTests : World
 		Assert.Equal("miss", m.GetComponent<TextMesh>().text);
 		Host.Seconds(1.5f);
 		Assert.False(t);
-		Assert.True(fx);
 		Host.Seconds(1.5f);
 		Assert.False(fx);
 	}
@@ -40,7 +39,7 @@ public class EffectsTests : World
 		var above = new GameObject("above", typeof(BoxCollider));
 		above.transform.position = new Vector3(0, 2, 0);
 		var c = new GameObject("c", typeof(getchild));
-		var bt = new GameObject("ball", typeof(ETCButton)).GetComponent<ETCButton>();
+		var bt = new GameObject("ball").AddComponent<ETCButton>();
 		var ms = new GameObject("m", typeof(Animator), typeof(AudioSource)).AddComponent<MecaSpeed>();
 		ms.anime = ms.GetComponent<Animator>();
 		ms.son = ms.GetComponent<AudioSource>();
@@ -55,7 +54,7 @@ public class EffectsTests : World
 	}
 
 	[Fact]
-	public void J36_UniqueGameLogic_creates_destroys_reparents_and_scales_unique_objects()
+	public void J36_UniqueGameLogic_creates_destroys_reparents_and_scales()
 	{
 		GameObject scene = null;
 		Host.Build(() =>

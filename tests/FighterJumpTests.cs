@@ -10,18 +10,19 @@ static class Arena
 		return new GameObject("easy").AddComponent<easy>();
 	}
 
-	// Basic_anim and a CharacterController on the root, the Animator on the model; make as start sets it.
+	// Basic_anim and a CharacterController on the root, the Animator on the model.
 	public static Basic_anim Fighter(Vector3 pos)
 	{
 		var p = Host.Prefab("fighter", typeof(CharacterController), typeof(Basic_anim));
 		Host.Child(p, "model", typeof(Animator));
-		p.GetComponent<Basic_anim>().make = "no";
 		return ((GameObject)Object.Instantiate(p, pos, Quaternion.identity)).GetComponent<Basic_anim>();
 	}
 
 	public static start State(Basic_anim.EMenuMode update)
 	{
-		return new start { make_update = update, check = new Basic_anim.Anim(), inverse = "" };
+		var s = ScriptableObject.CreateInstance<start>();
+		s.make_update = update;
+		return s;
 	}
 }
 

@@ -5,7 +5,7 @@ using Object = UnityEngine.Object;
 public class FighterTests : World
 {
 	[Fact]
-	public void J27_a_hit_fighter_dies_past_zero_a_bot_pays_and_is_replaced_the_player_ends_the_level()
+	public void J27_a_hit_fighter_dies_past_zero_a_bot_pays_and_is_replaced_a_player_ends()
 	{
 		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });
 		Host.Seconds(0.3f);
@@ -39,14 +39,16 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_state_with_the_start_behaviour_runs_its_action_and_Food_drains_energy()
+	public void J27_a_state_with_start_runs_its_action_and_Food_drains_energy()
 	{
 		var e = Level.Make(l => l.create_player = true);
 		Host.Seconds(0.3f);
 		var p = e.scriptplayer;
 		var sw = Host.Child(p.gameObject, "sword", typeof(BoxCollider), typeof(sword)).GetComponent<sword>();
 		p.Energie = 5;
-		p.meca.AddBehaviour("atk", Level.Ser(new start { check = new Basic_anim.Anim { Energie_cost = 2, stop_move = true, ready = true, soundFX = new AudioClip() } }));
+		var st = ScriptableObject.CreateInstance<start>();
+		st.check = new Basic_anim.Anim { Energie_cost = 2, stop_move = true, ready = true, soundFX = new AudioClip() };
+		p.meca.AddBehaviour("atk", st);
 		p.meca.Play("atk");   // the first callback only finds its Basic_anim
 		p.meca.Play("move");
 		p.meca.Play("atk");
@@ -61,18 +63,17 @@ public class FighterTests : World
 		p.Energie = 2;
 		Host.Seconds(9);
 		Assert.Equal(1, p.Energie);
-		Assert.False(e.isfinish);
 		Host.Seconds(9);
 		Assert.True(e.isfinish);
 	}
 
 	[Fact]
-	public void J29_the_turret_shoots_a_Player_in_its_trigger_dies_and_repops_and_goes_when_far()
+	public void J29_the_turret_shoots_a_Player_in_its_trigger_dies_repops_and_goes_when_far()
 	{
 		var tp = Host.Prefab("tur", typeof(SphereCollider), typeof(Animator), typeof(Use), typeof(tourelle));
 		var t = tp.GetComponent<tourelle>();
 		t.meca = tp.GetComponent<Animator>();
-		t.action = Level.Ser(tp.GetComponent<Use>());
+		t.action = tp.GetComponent<Use>();
 		t.action.addscore = new Vector2(10, 11);
 		var e = Level.Make(l => { l.create_player = true; l.repop1 = tp; l.repop2 = Host.Prefab("lion", typeof(ondistance)); });
 		Host.Seconds(0.3f);

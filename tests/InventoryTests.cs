@@ -190,7 +190,7 @@ public class InventoryTests : World
 			level = Make<easy>();
 			level.layer_ground = 1 << 8;
 			var use = Make<Use>();
-			(use.send, use.scene, use.Obj_Set_Active, use.lvl_up_ilvl) = ("", "", new GameObject[0], 1);
+			use.lvl_up_ilvl = 1;
 			critter = Make<PlayerLoot>();
 			critter.gameObject.AddComponent<BoxCollider>();
 			(critter.iam, critter.speed, critter.use) = (6, 1, use);

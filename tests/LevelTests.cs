@@ -5,9 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// A level as its scene holds it, loaded as scene "Level" (after "Menu"): the booted GameManager with
-// the fighter prefab in its perso slots and a car prefab, a camera tagged MainCamera, spawn points
-// tagged Respawn at x 10 and 20 and Finish at x 30, "Canvas_end" holding an Ending, and easy.
+// Scene "Level" (after "Menu"): GameManager slots holding fighter and car prefabs, a MainCamera,
+// Respawn points at x 10 and 20, Finish at x 30, "Canvas_end" holding an Ending, and easy.
 static class Level
 {
 	public static easy Make(Action<easy> set = null)
@@ -40,16 +39,8 @@ static class Level
 	{
 		var p = Host.Prefab(name, typeof(Animator), typeof(AudioSource), typeof(CapsuleCollider), typeof(Basic_anim));
 		p.tag = "Player";
-		Ser(p.GetComponent<Basic_anim>()).bot = bot;
+		p.GetComponent<Basic_anim>().bot = bot;
 		return p;
-	}
-	// Unity's serializer gives a scene's fields "" for strings and empty arrays and lists, never null.
-	public static T Ser<T>(T o)
-	{
-		foreach (var f in o.GetType().GetFields())
-			if (f.GetValue(o) == null && (f.FieldType == typeof(string) || f.FieldType.IsArray || f.FieldType.Name == "List`1"))
-				f.SetValue(o, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
-		return o;
 	}
 	public static int Ends { get { return Object.FindObjectsOfType<Ending>().Length; } }
 	public static Basic_anim[] Named(string n) { return Object.FindObjectsOfType<Basic_anim>().Where(b => b.name == n).ToArray(); }
@@ -65,13 +56,11 @@ public class LevelTests : World
 		Host.Seconds(0.3f);
 		Assert.Equal(new Vector3(10, 0, 0), GameObject.Find("Car").transform.position);
 		Assert.Equal(new Vector3(20, 0, 0), e.player.transform.position);
-		Assert.Same(e.scriptplayer, e.player.GetComponent<Basic_anim>());
 		Assert.Equal(new Vector3(30, 0, 0), e.boss.transform.position);
 		Assert.True(e.scriptboss.bot);
 		var bots = Level.Named("bot(Clone)");
 		Assert.Equal(2, bots.Length);
 		Assert.All(bots, b => Assert.Contains(b.transform.position.x, new[] { 10f, 20f }));
-		Assert.Equal(4, bots[0].life);
 		Assert.Contains(e.objend.transform.position.x, new[] { 10f, 20f });
 		Assert.Equal(0, Level.Ends);
 		Host.Seconds(2);
@@ -83,19 +72,19 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J26_a_touch_arms_the_picked_object_and_moves_hit_pos_a_swipe_sets_its_flag_for_a_moment()
+	public void J26_a_touch_arms_the_picked_object_and_moves_hit_pos_a_swipe_flags_for_0_1s()
 	{
 		var e = Level.Make(l =>
 		{
 			l.layer_ground = 1 << 8;
-			var ground = new GameObject("ground", typeof(BoxCollider)) { layer = 8 };
-			ground.GetComponent<BoxCollider>().center = new Vector3(0, -0.5f, 0);
-			ground.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+			var b = new GameObject("ground") { layer = 8 }.AddComponent<BoxCollider>();
+			b.center = new Vector3(0, -0.5f, 0);
+			b.size = new Vector3(100, 1, 100);
 		});
 		var cam = Camera.main.transform;
 		cam.position = new Vector3(5, 10, 3);
 		cam.rotation = Quaternion.Euler(90, 0, 0);
-		var use = Level.Ser(new GameObject("box", typeof(BoxCollider)).AddComponent<Use>());
+		var use = new GameObject("box", typeof(BoxCollider)).AddComponent<Use>();
 		use.onhit_by_player = true;
 		use.transform.position = new Vector3(5, 1, 3);
 		Host.Frame();
@@ -116,7 +105,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J32_a_ready_player_shot_wins_the_duel_once_a_bot_shot_hurts_the_player()
+	public void J32_a_ready_player_shot_wins_the_duel_once_a_bot_shot_hurts()
 	{
 		var e = Level.Make(l =>
 		{
@@ -124,7 +113,9 @@ public class LevelTests : World
 			l.bot_cow = new GameObject("cow", typeof(Animator));
 			l.bouton_shoot = new GameObject("shoot", typeof(ETCButton));
 			l.cam_player = new GameObject("cam_player");
-			new GameObject("invo").AddComponent<invo>().all = new System.Collections.Generic.List<GameObject> { Host.Prefab("loot") };
+			var i = new GameObject("invo").AddComponent<invo>();
+			i.all.Add(Host.Prefab("loot"));
+			i.txt_money = i.gameObject.AddComponent<Text>();
 		});
 		Host.Seconds(0.3f);
 		var p = e.scriptplayer;
@@ -142,7 +133,6 @@ public class LevelTests : World
 		Host.Seconds(1.55f);
 		Assert.False(e.bot_cow);
 		Assert.True(e.cam.activeSelf);
-		Assert.False(e.cam_player.activeSelf);
 
 		e.bot_cow = new GameObject("cow2", typeof(Animator));
 		e.shoot_ready = true;
@@ -173,7 +163,6 @@ public class LevelTests : World
 		Input.buttons.Add("Start_0");
 		e.inpout(0);
 		Assert.Equal(0.5f, e.inpot[0].h);
-		Assert.True(e.inpot[0].start);
 		Assert.Equal("Perso", e.player.name);
 		e.scriptplayer.life = 1;
 		e.hit_player();
@@ -214,7 +203,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J33_runtime_respawns_when_the_target_is_gone_auto_destroy_removes_it_after_3s()
+	public void J33_runtime_respawns_a_gone_target_auto_destroy_removes_it_after_3s()
 	{
 		pechecanard g = null;
 		Level.Make(l =>

@@ -28,8 +28,6 @@ public class LookTests : World
 		System.Action<int, int> use = (skin, weight) =>
 		{
 			var u = Make<Use>();
-			u.scene = u.info = u.send = u.play = "";
-			u.Obj_Set_Active = new GameObject[0];
 			u.SkinMe = skin;
 			u.weight = weight;
 			u.SendMessage("hitme");   // a touch on it, as easy sends

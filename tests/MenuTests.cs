@@ -74,7 +74,7 @@ public class MenuTests : World
 		var map = GameObject.Find("Map").transform;
 		Assert.Equal(Enumerable.Range(1, 40).Select(i => i + ""), map.Cast<Transform>().Select(t => t.name));
 		var one = map.GetChild(0).GetComponent<Menu_info>();
-		Assert.Equal("500", one.txt_score.text);
+		Assert.Equal(("500", "1", false, true), (one.txt_score.text, one.txt_level.text, one.cadena.activeSelf, one.bouto.enabled));
 		Assert.Equal(new[] { 1f, 1, 0 }, one.group.all.Select(i => i.color.a));
 		var two = map.GetChild(1).GetComponent<Menu_info>();
 		var three = map.GetChild(2).GetComponent<Menu_info>();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -18,16 +17,17 @@ public class TradeTests : World
 		v.Open_shop();
 		Host.Frame();
 
-		var dear = Inv.Card(v.pshop, 25);
+		var shop = v.pshop.GetComponent<DropZone>();
+		var dear = Inv.Card(shop, 25);
 		Inv.Drag(dear, v.zone_hand);
-		Assert.Same(v.pshop.transform, dear.transform.parent);
-		Inv.Drag(Inv.Card(v.pshop, 6), v.zone_hand);
+		Assert.Same(shop.transform, dear.transform.parent);
+		Inv.Drag(Inv.Card(shop, 6), v.zone_hand);
 		Assert.Equal(400, v.money);
-		Inv.Drag(Inv.Card(v.zone_hand, 4), v.pshop);
+		Inv.Drag(Inv.Card(v.zone_hand, 4), shop);
 		Assert.Equal(440, v.money);
 		Assert.Equal("440", v.txt_money.text);
 		Assert.Equal(new[] { "5L5", "6L6" }, Inv.Names(v.zone_hand));
-		Assert.Equal(new[] { "25L25" }, Inv.Names(v.pshop));
+		Assert.Equal(new[] { "25L25" }, Inv.Names(shop));
 		Assert.Equal(264, ((RectTransform)v.zone_hand.transform).sizeDelta.x);
 
 		v.Open_stuff();

@@ -9,14 +9,14 @@ public class UseTests : World
 		var e = Level.Make(l => l.create_player = true);
 		Host.Seconds(0.3f);
 		var gm = GameManager.me;
-		var u = Level.Ser(new GameObject("use").AddComponent<Use>());
+		var u = new GameObject("use").AddComponent<Use>();
 		u.onhit_by_player = u.combo = true;
 		u.addscore = new Vector2(10, 11);
 		u.money_cost = 100;
 		var col = e.player.GetComponent<Collider>();
 		gm.money = 50;
 		u.SendMessage("OnTriggerStay", col);
-		Assert.Null(e.info);
+		Assert.Equal("", e.info);
 		u.SendMessage("hitme");
 		u.SendMessage("OnTriggerStay", col);
 		Assert.Equal("No Money", e.info);
@@ -46,7 +46,7 @@ public class UseTests : World
 		gm.pow = 11;
 		var box = new GameObject("box");
 		var go = new GameObject("use");
-		var u = Level.Ser(go.AddComponent<Use>());
+		var u = go.AddComponent<Use>();
 		u.auto_start = u.Save_Game = u.Replace_by_lvl = u.destroythis = true;
 		u.after = 1;
 		u.info = "open";

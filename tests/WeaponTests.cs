@@ -11,6 +11,7 @@ public class WeaponTests : World
 		Weapon gun = null;
 		sword sw = null;
 		var shot = Host.Prefab("missile", typeof(SphereCollider), typeof(Missile));
+		shot.GetComponent<Missile>().atk = 3;
 		Host.Build(() =>
 		{
 			Arena.Level();

@@ -15,6 +15,10 @@ public abstract class World : IDisposable
 		Debug.verbose = false;
 		UnityEngine.Random.InitState(7);
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		// The plug-ins' statics outlive a world, as they outlive a scene.
+		AndroidAdMobController.calls.Clear();
+		AndroidInAppPurchaseManager.ActionProductPurchased = AndroidInAppPurchaseManager.ActionProductConsumed =
+			AndroidInAppPurchaseManager.ActionBillingSetupFinished = AndroidInAppPurchaseManager.ActionRetrieveProducsFinished = delegate { };
 	}
 
 	public void Dispose() { Host.Reset(); }
