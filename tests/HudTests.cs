@@ -34,8 +34,9 @@ public class HudTests : World
 		Image[] images = null;
 		GroupUi lives = null;
 		flechelook arrow = null;
-		var lv = Level(e =>
+		var e = Level(l =>
 		{
+			(l.score, l.combo, l.info) = (120, 3, "hi");
 			Make<Menu>().page = 1;
 			foreach (var (d, s) in new[] { (H.Money, "$"), (H.cost_car, ""), (H.cost_weapon, ""), (H.score, ""), (H.combo, "x"), (H.info, ""), (H.name_perso, ""), (H.level_perso, "L"), (H.ilvl, "") })
 			{
@@ -62,17 +63,15 @@ public class HudTests : World
 			var player = Make<Basic_anim>("player");
 			player.gameObject.AddComponent<Animator>();
 			player.life = 3;
-			e.scriptplayer = player;
+			l.scriptplayer = player;
 			lives = Make<GroupUi>("lives");
 			lives.all = new Image[0];
 			for (int i = 0; i < 5; i++) Ui.Add<Image>(lives.gameObject, "icon");
 			arrow = new GameObject("arrow", typeof(RectTransform), typeof(Image)).AddComponent<flechelook>();
-			e.iam = new GameObject("car");
-			e.objend = new GameObject("goal");
-			e.objend.transform.position = new Vector3(10, 0, 10);
+			l.iam = new GameObject("car");
+			l.objend = new GameObject("goal");
+			l.objend.transform.position = new Vector3(10, 0, 10);
 		});
-		var e = lv;
-		(e.score, e.combo, e.info) = (120, 3, "hi");
 		Host.Frames(2);
 		Assert.Equal(new[] { "$1234", "10000", "", "120", "x3", "hi", "Bob", "L3", "7" }, hud.Select(t => t.txt.text));
 		Assert.Equal(new[] { 4f, 2 }, sliders.Select(s => s.value));
@@ -101,7 +100,7 @@ public class HudTests : World
 		HideBylvl byLevel = null;
 		var colors = new[] { Color.red, Color.green, Color.blue };
 		Renderer rend = null;
-		Level(e =>
+		Level(l =>
 		{
 			act = new[] { Sactive.Do.time, Sactive.Do.Distance, Sactive.Do.Distance, Sactive.Do.pow }.Select((d, i) =>
 			{

@@ -103,7 +103,7 @@ public class MenuTests : World
 		Assert.Equal("Level1", Application.loadedLevelName);
 	}
 
-	// A shop page scene: Menu with buy_<kind>, create_item and AutoCount_Page, its arrows and buttons.
+	// A shop page scene: Menu with buy_<kind>, create_item and AutoCount_Page, its arrow and buy buttons.
 	static Menu Shop(GameManager gm, bool perso, int money = 0)
 	{
 		gm.money = money;
@@ -117,15 +117,12 @@ public class MenuTests : World
 			m.pose = new GameObject("pose").transform;
 			m.Scale = Vector3.one * 2;
 			m.Map = new GameObject("Map");
-			m.bt_droite = new GameObject("droite");
-			m.bt_gauche = new GameObject("gauche");
-			m.bt_buy = new GameObject("buy");
+			m.bt_droite = Ui.Button("droite", bouton.Do.Droite).gameObject;
+			m.bt_gauche = Ui.Button("gauche", bouton.Do.Gauche).gameObject;
+			m.bt_buy = Ui.Button("buy", bouton.Do.Buy).gameObject;
 			m.bt_start = new GameObject("start");
 			m.son_cant_buy = new GameObject("no").AddComponent<AudioSource>();
-			Ui.Button("b_droite", bouton.Do.Droite);
-			Ui.Button("b_gauche", bouton.Do.Gauche);
-			Ui.Button("b_buy", bouton.Do.Buy);
-			Ui.Button("b_boost", bouton.Do.Boost, type: 0);
+			Ui.Button("boost", bouton.Do.Boost);
 		});
 		Host.Frame();
 		return m;
@@ -150,17 +147,17 @@ public class MenuTests : World
 		Assert.Equal((true, false, false, true), (m.bt_start.activeSelf, m.bt_buy.activeSelf, m.bt_gauche.activeSelf, m.bt_droite.activeSelf));
 		Host.Seconds(1);
 		Assert.NotEqual(0, shown.transform.eulerAngles.y, 1);
-		Ui.Press("b_droite");
-		Ui.Press("b_droite");
+		Ui.Press("droite");
+		Ui.Press("droite");
 		Host.Seconds(0.5f);
 		Assert.Equal((1, 1, -12f), (m.page, gm.inperso, m.Map.transform.position.x));
 		Assert.False(shown);
 		Assert.Equal((false, true, true), (m.bt_start.activeSelf, m.bt_buy.activeSelf, m.bt_gauche.activeSelf));
 		Assert.True(GameObject.Find("model1(Clone)"));
-		Ui.Press("b_droite");
+		Ui.Press("droite");
 		Host.Seconds(0.5f);
 		Assert.Equal((2, -24f, false), (m.page, m.Map.transform.position.x, m.bt_droite.activeSelf));
-		Ui.Press("b_gauche");
+		Ui.Press("gauche");
 		Host.Seconds(0.5f);
 		Assert.Equal((1, -12f, true), (m.page, m.Map.transform.position.x, m.bt_droite.activeSelf));
 	}
@@ -172,17 +169,17 @@ public class MenuTests : World
 		gm.car[1].atk = 9;
 		var m = Shop(gm, false, 30000);
 		Host.Seconds(0.5f);
-		Ui.Press("b_droite");
-		Ui.Press("b_buy");
+		Ui.Press("droite");
+		Ui.Press("buy");
 		Assert.Equal((true, 20000, true), (gm.car[1].igot, gm.money, m.bt_start.activeSelf));
-		Ui.Press("b_boost");
+		Ui.Press("boost");
 		Assert.Equal((10, 10000), (gm.car[1].atk, gm.money));
-		Ui.Press("b_boost");
+		Ui.Press("boost");
 		Assert.Equal((10, 10000, true), (gm.car[1].atk, gm.money, m.son_cant_buy.isPlaying));
 		m.son_cant_buy.Stop();
 		Host.Seconds(0.5f);
-		Ui.Press("b_droite");
-		Ui.Press("b_buy");
+		Ui.Press("droite");
+		Ui.Press("buy");
 		Assert.Equal((false, 10000, true), (gm.car[2].igot, gm.money, m.son_cant_buy.isPlaying));
 	}
 }

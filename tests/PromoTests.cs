@@ -35,8 +35,8 @@ public class PromoTests : World
 	[Fact]
 	public void J13_promo_takes_the_server_config_or_keeps_its_defaults()
 	{
-		var p = Run(x => !x.hasNetwork);
-		Assert.Equal(("https://default.example/", "none", "0"), (p.AutoPromoMarketUrl, p.CurrentAdNetwork, p.ModeAgressif));
+		var p = Run(x => x.CurrentAdNetwork == "none");
+		Assert.Equal(("https://default.example/", "0", false), (p.AutoPromoMarketUrl, p.ModeAgressif, p.hasNetwork));
 		Assert.Same(Resources.Load("DefaultPromoPic"), Pic(p));
 		Assert.Equal(new[] { "https://default.example/" }, Application.openedURLs);
 
