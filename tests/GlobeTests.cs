@@ -29,7 +29,6 @@ public class GlobeTests : World
 			fr.obj_city = new() { Host.Child(fr.gameObject, "Paris").transform, Host.Child(fr.gameObject, "Lyon").transform };
 			pe.obj_city = new() { Host.Child(pe.gameObject, "Lima").transform };
 			pc = Make<pays_camera>("globe");
-			pc.lvl = new();
 			pc.txt_city = Make<Text>("city");
 			pc.txt_pays = Make<Text>("pays");
 			pc.txt_gold = Make<Text>("gold");

@@ -65,7 +65,6 @@ public class HudTests : World
 			player.life = 3;
 			l.scriptplayer = player;
 			lives = Make<GroupUi>("lives");
-			lives.all = new Image[0];
 			for (int i = 0; i < 5; i++) Ui.Add<Image>(lives.gameObject, "icon");
 			arrow = new GameObject("arrow", typeof(RectTransform), typeof(Image)).AddComponent<flechelook>();
 			l.iam = new GameObject("car");

@@ -40,7 +40,6 @@ public class MenuTests : World
 		info.txt_level = Ui.Add<Text>(bt, "level");
 		info.group = Ui.Add<GroupUi>(bt, "stars");
 		info.group.doo = GroupUi.Do.score;
-		info.group.all = new Image[0];
 		for (int i = 0; i < 3; i++) Ui.Add<Image>(info.group.gameObject, "star");
 		var m = new GameObject("Menu").AddComponent<Menu>();
 		m.create_menu = true;

@@ -35,6 +35,8 @@ public class PromoTests : World
 	[Fact]
 	public void J13_promo_takes_the_server_config_or_keeps_its_defaults()
 	{
+		// No promo server answers: its requests go to a closed port on this machine.
+		WWW.proxy = new WebProxy("http://127.0.0.1:9");
 		var p = Run(x => x.CurrentAdNetwork == "none");
 		Assert.Equal(("https://default.example/", "0", false), (p.AutoPromoMarketUrl, p.ModeAgressif, p.hasNetwork));
 		Assert.Same(Resources.Load("DefaultPromoPic"), Pic(p));
