@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		public int fullPathHash, shortNameHash;
 		public float normalizedTime, length, speed;
-		public bool IsName(string name) { return Animator.StringToHash(name) == fullPathHash || Animator.StringToHash(name) == shortNameHash || Animator.StringToHash("Base Layer." + name) == fullPathHash; }
-		public int nameHash { get { return fullPathHash; } }
 	}
 
 	public class StateMachineBehaviour : ScriptableObject
@@ -24,13 +22,11 @@ namespace UnityEngine
 		public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
 	}
 
-	public class RuntimeAnimatorController : Object { }
 
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
 		public bool applyRootMotion;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		internal string state = "Base Layer.idle";
 		internal float stateTime;
 		internal Dictionary<string, float> floats = new Dictionary<string, float>();
@@ -73,7 +69,6 @@ namespace UnityEngine
 			stateTime = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime * Length(s);
 			foreach (var b in Of(s)) b.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
 		}
-		public void CrossFade(string stateName, float t) { Play(stateName); }
 
 		// Called by the frame loop: time passes and the state's behaviours get OnStateUpdate.
 		internal void Advance(float dt)
@@ -88,7 +83,5 @@ namespace UnityEngine
 		public int GetInteger(string n) { int v; return ints.TryGetValue(n, out v) ? v : 0; }
 		public void SetBool(string n, bool v) { bools[n] = v; }
 		public bool GetBool(string n) { bool v; return bools.TryGetValue(n, out v) && v; }
-		public void SetTrigger(string n) { bools[n] = true; }
-		public void ResetTrigger(string n) { bools[n] = false; }
 	}
 }

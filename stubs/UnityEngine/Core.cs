@@ -44,7 +44,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); openedURLs.Add(url); }
 		public static void LoadLevel(string name) { Host.Load(name); }
 		public static void LoadLevel(int index) { Host.Load(index); }
-		public static void Quit() { Console.WriteLine("Application.Quit"); }
 	}
 
 	public static class Time
@@ -52,16 +51,12 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; } = 0.02f;
 		public static float fixedDeltaTime { get { return Host.deltaTime; } set { } }
-		public static float unscaledDeltaTime { get { return Host.deltaTime; } }
 		public static float timeScale = 1;
 		public static int frameCount { get; internal set; }
 		internal static float levelLoadTime;
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float unscaledTime { get { return time; } }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
 
 	public static class Input
 	{
@@ -76,14 +71,8 @@ namespace UnityEngine
 		public static float GetAxisRaw(string n) { return GetAxis(n); }
 		public static bool GetButton(string n) { return buttons.Contains(n); }
 		public static bool GetButtonDown(string n) { return buttons.Contains(n); }
-		public static bool GetButtonUp(string n) { return false; }
-		public static bool GetKey(string n) { return keysDown.Contains(n); }
 		public static bool GetKeyDown(string n) { return keysDown.Contains(n); }
-		public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k.ToString().ToLower()); }
 		public static bool GetMouseButton(int b) { return mouseButtons[b]; }
-		public static bool GetMouseButtonDown(int b) { return mouseButtons[b]; }
-		public static bool GetMouseButtonUp(int b) { return false; }
-		public static int touchCount { get { return 0; } }
 	}
 
 	public static class Resources
@@ -99,8 +88,6 @@ namespace UnityEngine
 		internal float seconds, until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public abstract class CustomYieldInstruction : System.Collections.IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -146,16 +133,8 @@ namespace UnityEngine
 	}
 
 	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
 
 	public class Texture : Object
 	{
@@ -180,11 +159,8 @@ namespace UnityEngine
 		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
-		public Color32[] GetPixels32() { return pixels.Select(p => (Color32)p).ToArray(); }
-		public void SetPixels32(Color32[] c) { pixels = c.Select(p => (Color)p).ToArray(); }
 		public void Apply() { }
 		public bool LoadImage(byte[] data) { encoded = data; return data != null && data.Length > 0; }
-		public byte[] EncodeToPNG() { return encoded ?? GetPixels32().SelectMany(p => new[] { p.r, p.g, p.b, p.a }).ToArray(); }
 	}
 
 	public class Sprite : Object
@@ -213,9 +189,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Shader s) { shader = s; }
 		public Material(Material m) { name = m.name; color = m.color; mainTexture = m.mainTexture; shader = m.shader; }
-		public void SetColor(string n, Color c) { if (n == "_Color") color = c; }
-		public Color GetColor(string n) { return color; }
-		public void SetTexture(string n, Texture t) { if (n == "_MainTex") mainTexture = t; }
 	}
 
 	public struct BoneWeight
@@ -243,9 +216,6 @@ namespace UnityEngine
 				return b;
 			}
 		}
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
-		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; }
 	}
 
 	public class Renderer : Component
@@ -256,7 +226,6 @@ namespace UnityEngine
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return enabled; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
@@ -265,10 +234,6 @@ namespace UnityEngine
 		public Transform[] bones = new Transform[0];
 		public Transform rootBone;
 	}
-	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
-	public class LineRenderer : Renderer { }
-	public class TrailRenderer : Renderer { }
-	public class ParticleSystem : Component { public void Play() { } public void Stop() { } public bool isPlaying; }
 	public class TextMesh : Component { public string text = ""; public Color color = Color.white; public int fontSize; public Font font; }
 	public class Font : Object { }
 
@@ -287,27 +252,16 @@ namespace UnityEngine
 		// Playing until Stop or until the clip's length has passed (looping: until Stop).
 		public bool isPlaying { get { return endTime >= 0 && (loop || Time.time < endTime); } }
 		public void Play() { endTime = Time.time + (clip != null ? clip.length : 1f); }
-		public void PlayOneShot(AudioClip c) { endTime = Time.time + (c != null ? c.length : 1f); }
-		public void PlayOneShot(AudioClip c, float v) { PlayOneShot(c); }
 		public void Stop() { endTime = -1; }
-		public void Pause() { endTime = -1; }
 	}
-	public class AudioListener : Behaviour { public static float volume = 1; }
 
-	public enum LightType { Spot, Directional, Point, Area }
-	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1, range = 10; public LightType type; }
+	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1, range = 10; }
 
-	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
 	public static class RenderSettings
 	{
 		public static Material skybox;
 		public static Color fogColor = Color.grey, ambientLight;
-		public static bool fog;
-		public static float fogDensity;
 	}
 
 	public class AnimationClip : Object { public float length = 1; public bool legacy; }
-	public class Animation : Behaviour { public AnimationClip clip; public bool Play() { return true; } public bool Play(string n) { return true; } public bool isPlaying; }
-	public class GUIStyle { }
-	public class GUISkin : ScriptableObject { }
 }

@@ -10,15 +10,12 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 
 	public class Object
 	{
 		internal bool destroyed;
 		string _name;
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags;
-		public int GetInstanceID() { return RuntimeHelpers(this); }
 		static int RuntimeHelpers(object o) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o); }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -188,18 +185,8 @@ namespace UnityEngine
 			return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			var go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
-			return go;
-		}
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Component : Object
 	{
@@ -257,7 +244,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public bool useGUILayout = true;
-		public static void print(object message) { Debug.Log(message); }
 
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation { target = this, method = methodName, time = Time.time + time, repeat = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.invokes.Add(new Host.Invocation { target = this, method = methodName, time = Time.time + time, repeat = repeatRate }); }

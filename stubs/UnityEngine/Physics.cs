@@ -57,15 +57,12 @@ namespace UnityEngine
 		public float radius = 0.5f, height = 2, slopeLimit = 45, stepOffset = 0.3f;
 		public bool isGrounded;
 		internal override Bounds LocalBounds { get { return new Bounds(center, new Vector3(radius * 2, height, radius * 2)); } }
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			transform.position += motion;
 			velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-			return CollisionFlags.None;
 		}
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return isGrounded; }
 	}
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public class Collider2D : Behaviour
 	{
@@ -81,12 +78,6 @@ namespace UnityEngine
 				return b;
 			}
 		}
-		public bool OverlapPoint(Vector2 p) { var b = bounds; return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y; }
-	}
-	public class BoxCollider2D : Collider2D
-	{
-		public Vector2 offset, size = Vector2.one;
-		internal override Bounds LocalBounds { get { return new Bounds(offset, size); } }
 	}
 	public class PolygonCollider2D : Collider2D
 	{
@@ -110,13 +101,8 @@ namespace UnityEngine
 		public float mass = 1, drag, angularDrag = 0.05f;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void AddForce(Vector3 f) { velocity += f / mass * Time.fixedDeltaTime; }
-		public void AddForce(Vector3 f, ForceMode mode) { velocity += mode == ForceMode.VelocityChange ? f : mode == ForceMode.Impulse ? f / mass : f / mass * Time.fixedDeltaTime; }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
 	}
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	public struct ContactPoint
 	{
@@ -129,7 +115,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts = new ContactPoint[0];
-		public Vector3 relativeVelocity;
 		public Collision() { }
 		// host-side: a collision with that collider at that point.
 		public Collision(Collider other, Vector3 point) { collider = other; contacts = new[] { new ContactPoint { point = point, otherCollider = other } }; }
@@ -207,10 +192,8 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { return Raycast(new Ray(origin, direction), out hit, maxDistance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance); }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return Cast(ray, 0, maxDistance, layerMask).ToArray(); }
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance) { return SphereCastAll(origin, radius, direction, maxDistance, DefaultRaycastLayers); }
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) { return Cast(new Ray(origin, direction), radius, maxDistance, layerMask).ToArray(); }
-		public static Collider[] OverlapSphere(Vector3 p, float r) { return Colliders(AllLayers).Where(c => { var b = c.bounds; return (b.ClosestPoint(p) - p).magnitude <= r; }).ToArray(); }
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
 	}
@@ -224,7 +207,6 @@ namespace UnityEngine
 		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
 		public void Stop() { isStopped = true; }
 		public void Resume() { isStopped = false; }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0; } }
 		public Vector3 velocity;
 		void Update()
 		{
@@ -237,14 +219,12 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, orthographicSize = 5;
 		public bool orthographic;
 		public Color backgroundColor;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public int cullingMask = -1;
 		public static Camera main { get { return Host.SceneObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -254,20 +234,11 @@ namespace UnityEngine
 			var d = new Vector3((2 * p.x / Screen.width - 1) * t * aspect, (2 * p.y / Screen.height - 1) * t, 1);
 			return new Ray(transform.position, transform.rotation * d);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			var l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-			float t = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-			if (l.z == 0) return new Vector3(0, 0, 0);
-			return new Vector3((l.x / l.z / t / aspect + 1) / 2 * Screen.width, (l.y / l.z / t + 1) / 2 * Screen.height, l.z);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ScreenPointToRay(p).GetPoint(p.z); }
 	}
 
 	public static class Screen
 	{
 		// host-side: the screen size in pixels.
 		public static int width = 1280, height = 720;
-		public static float dpi = 160;
 	}
 }

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -28,8 +27,6 @@ namespace UnityEngine
 			l.Remove(this);
 			l.Insert(Mathf.Clamp(i, 0, l.Count), this);
 		}
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public Transform Find(string n)
 		{
 			var t = this;
@@ -40,9 +37,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -95,25 +89,7 @@ namespace UnityEngine
 			v = Quaternion.Inverse(localRotation) * (v - localPosition);
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 t) { Translate(t, Space.Self); }
-		public void Translate(Vector3 t, Space s) { position += s == Space.Self ? rotation * t : t; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-		public void Rotate(Vector3 euler, Space s)
-		{
-			var q = Quaternion.Euler(euler);
-			if (s == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -129,15 +105,6 @@ namespace UnityEngine
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
-		public Vector2 offsetMin, offsetMax;
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			var r = rect;
-			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0));
-			corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0));
-			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0));
-			corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0));
-		}
 	}
 }

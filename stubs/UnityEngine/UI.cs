@@ -32,7 +32,6 @@ namespace UnityEngine.EventSystems
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
@@ -114,27 +113,18 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(v);
 			}
 		}
-		public float normalizedValue { get { return maxValue == minValue ? 0 : (v - minValue) / (maxValue - minValue); } }
 	}
-	public class Toggle : Selectable { public bool isOn; }
 	public class LayoutElement : Behaviour
 	{
 		public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
 		public bool ignoreLayout;
 	}
-	public class HorizontalLayoutGroup : Behaviour { public float spacing; }
-	public class VerticalLayoutGroup : Behaviour { public float spacing; }
-	public class GridLayoutGroup : Behaviour { public Vector2 cellSize, spacing; }
-	public class Mask : Behaviour { }
-	public class ScrollRect : Behaviour { public RectTransform content; }
 }
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode;
 		public int sortingOrder;
 		public static void ForceUpdateCanvases() { }
 	}
