@@ -654,7 +654,7 @@ public class Basic_anim : MonoBehaviour
         layerMask = ~layerMask;
         Debug.DrawLine(transform.position, transform.position - transform.up * 0.5f,Color.green, 1f);
 
-        if (Physics.Raycast(transform.position, transform.position - transform.up * 0.5f, out hit, 100))
+        if (Physics.Raycast(transform.position, -transform.up, out hit, 100))
         {
             if (hit.distance > .3f)
             {

@@ -39,6 +39,28 @@ public class FighterTests : World
 	}
 
 	[Fact]
+	public void J27_a_fighter_landing_away_from_the_origin_explodes_on_those_around()
+	{
+		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });
+		var ground = new GameObject("ground", typeof(BoxCollider));
+		ground.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		ground.transform.position = new Vector3(0, -0.5f, 0);
+		Host.Seconds(0.3f);
+		var p = e.scriptplayer;
+		var bot = Level.Named("bot(Clone)")[0];
+		p.Explosion_obj = Host.Prefab("boom");
+		p.transform.position = new Vector3(10, 3, 0);
+		Host.Frame();
+		Assert.NotNull(p.Explosion_obj);
+		int life = bot.life;
+		p.transform.position = new Vector3(10, 0.2f, 0);
+		Host.Frame();
+		Assert.Null(p.Explosion_obj);
+		Assert.NotNull(GameObject.Find("boom(Clone)"));
+		Assert.Equal(life - 1, bot.life);
+	}
+
+	[Fact]
 	public void J27_a_state_with_start_runs_its_action_and_Food_drains_energy()
 	{
 		var e = Level.Make(l => l.create_player = true);
