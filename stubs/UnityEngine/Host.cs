@@ -120,7 +120,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(i)) continue;
 				if (i.repeat < 0) invokes.Remove(i); else i.time += i.repeat > 0 ? i.repeat : deltaTime;
-				if (i.target.destroyed || i.target.gameObject == null || !i.target.gameObject.activeInHierarchy) { if (i.target.destroyed) invokes.Remove(i); continue; }
+				if (i.target.destroyed) { invokes.Remove(i); continue; }   // as in Unity, an inactive object's Invoke still runs
 				Invoke(i.target, i.method, null, false);
 			}
 		}
