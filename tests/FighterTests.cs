@@ -61,6 +61,32 @@ public class FighterTests : World
 	}
 
 	[Fact]
+	public void J27_a_bot_follows_and_attacks_its_target_and_the_player_runs_to_the_touch()
+	{
+		var bot = Level.Fighter("bot", true);
+		bot.AddComponent<NavMeshAgent>();
+		bot.GetComponent<Basic_anim>().can_atk = true;
+		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { bot }; l.bot_nombre = 1; });
+		var perso = GameManager.me.perso[0].iam;
+		perso.AddComponent<CharacterController>();
+		perso.GetComponent<Basic_anim>().strafe = true;
+		Host.Seconds(0.2f);
+		var b = Level.Named("bot(Clone)")[0];
+		var p = e.scriptplayer;
+		b.transform.position = new Vector3(10, 0, 20);
+		e.hit_pos.position = new Vector3(30, 0, 0);
+		e.hitscreen = true;   // a finger holds the screen there
+		Host.Seconds(1.5f);
+		Assert.Same(p.gameObject, b.Target);
+		Assert.True(p.transform.forward.x > 0.9f && p.transform.position.x > 12);
+		Assert.False(b.meca.GetBool("atk"));
+		e.hitscreen = false;
+		Host.Seconds(5);
+		Assert.True(Vector3.Distance(b.transform.position, p.transform.position) < 3);
+		Assert.True(b.meca.GetBool("atk"));
+	}
+
+	[Fact]
 	public void J27_a_state_with_start_runs_its_action_and_Food_drains_energy()
 	{
 		var e = Level.Make(l => l.create_player = true);
