@@ -206,16 +206,7 @@ namespace UnityEngine
 		public Color[] colors = new Color[0];
 		public BoneWeight[] boneWeights = new BoneWeight[0];
 		public Matrix4x4[] bindposes = new Matrix4x4[0];
-		public Bounds bounds
-		{
-			get
-			{
-				if (vertices.Length == 0) return new Bounds();
-				var b = new Bounds(vertices[0], Vector3.zero);
-				foreach (var v in vertices) b.Encapsulate(v);
-				return b;
-			}
-		}
+		public Bounds bounds { get { return Bounds.Around(vertices); } }
 	}
 
 	public class Renderer : Component

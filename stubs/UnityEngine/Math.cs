@@ -306,6 +306,14 @@ namespace UnityEngine
 		public Vector3 max { get { return center + extents; } }
 		public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
 		public void Encapsulate(Vector3 p) { var mn = Vector3.Min(min, p); var mx = Vector3.Max(max, p); center = (mn + mx) / 2; extents = (mx - mn) / 2; }
+		// The smallest box holding every point (an empty one for none).
+		internal static Bounds Around(Vector3[] points)
+		{
+			if (points.Length == 0) return new Bounds();
+			var b = new Bounds(points[0], Vector3.zero);
+			foreach (var p in points) b.Encapsulate(p);
+			return b;
+		}
 		public Vector3 ClosestPoint(Vector3 p) { return Vector3.Max(min, Vector3.Min(max, p)); }
 		public void Expand(float amount) { extents += Vector3.one * amount / 2; }
 		public bool IntersectRay(Ray ray, out float distance)

@@ -82,16 +82,7 @@ namespace UnityEngine
 	public class PolygonCollider2D : Collider2D
 	{
 		public Vector2[] points = new Vector2[0];
-		internal override Bounds LocalBounds
-		{
-			get
-			{
-				if (points.Length == 0) return new Bounds();
-				var b = new Bounds(points[0], Vector3.zero);
-				foreach (var p in points) b.Encapsulate(p);
-				return b;
-			}
-		}
+		internal override Bounds LocalBounds { get { return Bounds.Around(points.Select(p => (Vector3)p).ToArray()); } }
 	}
 
 	public class Rigidbody : Component
