@@ -19,10 +19,7 @@ namespace UnityEngine
 			get
 			{
 				var lb = LocalBounds;
-				var b = new Bounds(transform.TransformPoint(lb.center), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(lb.center + Vector3.Scale(lb.extents, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-				return b;
+				return Bounds.Around(Enumerable.Range(0, 8).Select(i => transform.TransformPoint(lb.center + Vector3.Scale(lb.extents, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1)))).ToArray());
 			}
 		}
 		public Vector3 ClosestPoint(Vector3 p) { return bounds.ClosestPoint(p); }
