@@ -51,10 +51,10 @@ public class DropZone : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoin
             this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(132 * count, this.gameObject.GetComponent<RectTransform>().sizeDelta.y);
         }
 
-        // The equipment zone rebuilds the totals from zero every frame. igot is only reread on
-        // Start, refresh, pointer enter and drop. The null check skips cards destroyed since then.
+        // The equipment zone rereads its cards and rebuilds the totals from zero every frame.
         if (typ == invo.imake.stuff)
         {
+            refresh();
             invo.me.atk = 0;
             invo.me.def = 0;
             invo.me.mtk = 0;

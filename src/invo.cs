@@ -412,7 +412,7 @@ public class invo : MonoBehaviour
 	public void check_for_craft()
 	{
 		Debug.Log("check_for_craft");
-		if (crafted != null) Destroy (crafted);
+		if (crafted != null) { Destroy (crafted); crafted = null; }
 		craft2.igot =  craft2.GetComponentsInChildren<Item>().ToList();
 		craft3.igot =  craft3.GetComponentsInChildren<Item>().ToList();
 		if (craft2.igot.Count == 0) return;

@@ -51,7 +51,7 @@ static class Inv
 			v.mshop = P("shop");
 			v.zone_hand = Z(v.ploot, 100);
 			v.zone_hand.Fixsize = true;
-			v.zone_stuff = Z(v.mstuff, 1);
+			v.zone_stuff = Z(v.ploot, 1);   // the equipment shows beside the bag
 			v.zone_stuff.typ = invo.imake.stuff;
 			(v.craft2, v.craft3, v.result) = (Z(v.mcraft, 1), Z(v.mcraft, 1), Z(v.mcraft, 1));
 			v.result.result_craft = true;
@@ -96,8 +96,9 @@ public class InventoryTests : World
 		var gm = Inv.Boot(new[] { 3, 5 }, new[] { 7 });
 		gm.fakeloot = 2;
 		gm.ilvl = 10;
-		var v = Inv.Build();
+		var v = Inv.Build(false);
 		v.shop_open = true;
+		Host.Build(() => new GameObject("start").AddComponent<StartInvo>());
 		Host.Seconds(0.2f);
 
 		Assert.Equal(0, gm.fakeloot);
@@ -106,6 +107,7 @@ public class InventoryTests : World
 		Assert.Equal(new[] { "7L7" }, Inv.Names(v.zone_stuff));
 		Assert.Equal(3, v.pshop.transform.childCount);
 		Assert.True(v.ploot.activeSelf);
+		Assert.Equal("L3", Inv.Card(v.zone_hand, 3).txtname.text);
 		Assert.False(v.mcraft.activeSelf);
 
 		v.Open_craft();
@@ -154,13 +156,14 @@ public class InventoryTests : World
 	{
 		Host.AddScene("Earth", () => { });
 		var gm = Inv.Boot(new[] { 1, 2 }, new[] { 3 });
+		(gm.atk, gm.def, gm.mtk) = (3, 6, 9);
 		var v = Inv.Build(false);
 		Host.Build(() => new GameObject("start").AddComponent<StartInvo>());
 		Host.Seconds(0.2f);
 		v.Open_craft();
 		Host.Frame();
 		Inv.Drag(Inv.Card(v.zone_hand, 1), v.craft2);
-		(v.money, v.atk, v.def, v.mtk) = (77, 3, 6, 9);
+		v.money = 77;
 		v.tryquit();
 
 		Assert.Equal(new[] { 2, 1 }, gm.item_bag);

@@ -9,10 +9,11 @@ public class TradeTests : World
 	[Fact]
 	public void J20_dragging_cards_buys_sells_and_equips_within_money_and_room()
 	{
-		var gm = Inv.Boot(new[] { 4, 5 });
+		var gm = Inv.Boot(new[] { 4, 5 }, new[] { 2 });
 		gm.money = 1000;
 		var v = Inv.Build();
 		Host.Seconds(0.2f);
+		Assert.Equal((2, 4, 6), (v.atk, v.def, v.mtk));
 		v.Create_card(new List<int> { 6, 25 }, v.pshop.transform);
 		v.Open_shop();
 		Host.Frame();
@@ -31,9 +32,11 @@ public class TradeTests : World
 		Assert.Equal(264, ((RectTransform)v.zone_hand.transform).sizeDelta.x);
 
 		v.Open_stuff();
+		Inv.Drag(Inv.Card(v.zone_stuff, 2), v.zone_hand);
+		Assert.Equal((0, 0, 0), (v.atk, v.def, v.mtk));
 		Inv.Drag(Inv.Card(v.zone_hand, 5), v.zone_stuff);
 		Inv.Drag(Inv.Card(v.zone_hand, 6), v.zone_stuff);
-		Assert.Equal(new[] { "6L6" }, Inv.Names(v.zone_hand));
+		Assert.Equal(new[] { "2L2", "6L6" }, Inv.Names(v.zone_hand));
 		Assert.Equal(new[] { "5L5" }, Inv.Names(v.zone_stuff));
 		Assert.Equal("Atk: 5     Def: 10     Pow: 15", v.txt_info.text);
 
@@ -46,7 +49,7 @@ public class TradeTests : World
 	[Fact]
 	public void J21_two_cards_in_the_craft_slots_make_the_result_and_taking_it_uses_them_up()
 	{
-		var gm = Inv.Boot(new[] { 10, 13 });
+		var gm = Inv.Boot(new[] { 10, 13, 2 });
 		var v = Inv.Build();
 		v.Boost_ilvl_On_Craft = true;
 		Host.Seconds(0.2f);
@@ -56,6 +59,7 @@ public class TradeTests : World
 		Inv.Drag(Inv.Card(v.zone_hand, 10), v.craft2);
 		Assert.Equal(0, v.result.transform.childCount);
 		Inv.Drag(Inv.Card(v.zone_hand, 13), v.craft3);
+		Inv.Drag(Inv.Card(v.zone_hand, 2), v.zone_hand);
 		var made = v.result.GetComponentInChildren<Item>();
 		Assert.Equal(14, made.loot.id);
 

@@ -86,6 +86,7 @@ namespace UnityEngine
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal float seconds, until;
+		internal long seq;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public abstract class CustomYieldInstruction : System.Collections.IEnumerator

@@ -11,7 +11,9 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		internal class Invocation { public MonoBehaviour target; public string method; public float time; public float repeat; }
+		// seq: the order delayed calls (Invoke, WaitForSeconds) were scheduled in, for those due at the same time.
+		internal static long seq;
+		internal class Invocation { public MonoBehaviour target; public string method; public float time; public float repeat; public long seq = ++Host.seq; }
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
@@ -97,8 +99,9 @@ namespace UnityEngine
 			foreach (var b in Live()) if (b.started && !b.destroyed && b.enabled) Call(b, "FixedUpdate");
 			Starts();
 			foreach (var b in Live()) if (b.started && !b.destroyed && b.enabled) Call(b, "Update");
-			RunInvokes();
-			RunCoroutines();
+			var plain = coroutines.Where(c => !(c.waiting is WaitForSeconds)).ToList();
+			RunDelayed();
+			RunCoroutines(plain);
 			foreach (var a in Live().OfType<Animator>()) a.Advance(Time.deltaTime);
 			foreach (var b in Live()) if (b.started && !b.destroyed && b.enabled) Call(b, "LateUpdate");
 			EndOfFrame();
@@ -114,12 +117,20 @@ namespace UnityEngine
 			}
 		}
 
-		static void RunInvokes()
+		// Due Invokes and WaitForSeconds resumptions run from one queue, by due time, then in the order
+		// they were scheduled, as Unity's delayed calls do.
+		static void RunDelayed()
 		{
-			foreach (var i in invokes.Where(i => i.time <= Time.time + 1e-5f).OrderBy(i => i.time).ToList())
+			float now = Time.time + 1e-5f;
+			var due = invokes.Where(i => i.time <= now).Select(i => (i.time, i.seq, (object)i))
+				.Concat(coroutines.Where(c => c.waiting is WaitForSeconds w && w.until <= now).Select(c => (((WaitForSeconds)c.waiting).until, ((WaitForSeconds)c.waiting).seq, (object)c)))
+				.OrderBy(d => d.Item1).ThenBy(d => d.Item2).Select(d => d.Item3).ToList();
+			foreach (var d in due)
 			{
+				if (d is Coroutine c) { if (!c.done) { c.waiting = null; Step(c); } continue; }
+				var i = (Invocation)d;
 				if (!invokes.Contains(i)) continue;
-				if (i.repeat < 0) invokes.Remove(i); else i.time += i.repeat > 0 ? i.repeat : deltaTime;
+				if (i.repeat < 0) invokes.Remove(i); else { i.time += i.repeat > 0 ? i.repeat : deltaTime; i.seq = ++seq; }
 				if (i.target.destroyed) { invokes.Remove(i); continue; }   // as in Unity, an inactive object's Invoke still runs
 				Invoke(i.target, i.method, null, false);
 			}
@@ -138,7 +149,6 @@ namespace UnityEngine
 		{
 			var w = c.waiting;
 			if (w == null) return true;
-			if (w is WaitForSeconds s) return Time.time + 1e-5f >= s.until;
 			if (w is WWW www) return www.isDone;
 			if (w is Coroutine other) return other.done;
 			if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
@@ -157,16 +167,16 @@ namespace UnityEngine
 				if (!more) { c.stack.Pop(); if (c.stack.Count == 0) c.done = true; continue; }
 				var y = top.Current;
 				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-				if (y is WaitForSeconds w) w.until = Time.time + w.seconds;
+				if (y is WaitForSeconds w) { w.until = Time.time + w.seconds; w.seq = ++seq; }
 				c.waiting = y;
 				break;
 			}
 			if (c.done) coroutines.Remove(c);
 		}
 
-		static void RunCoroutines()
+		static void RunCoroutines(List<Coroutine> plain)
 		{
-			foreach (var c in coroutines.ToList())
+			foreach (var c in plain)
 			{
 				if (c.done) { coroutines.Remove(c); continue; }
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; coroutines.Remove(c); continue; }
