@@ -759,6 +759,10 @@ public class Basic_anim : MonoBehaviour
            
 
         }
+        else
+        {
+            new_velocity = Vector3.zero;
+        }
 
 
 

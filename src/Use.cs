@@ -109,6 +109,7 @@ public class Use : MonoBehaviour, IPointerUpHandler, IDragHandler, IEventSystemH
 
 	void Update() {
 		if (Active_On_End && easy.me.isfinish) {
+			Active_On_End = false;
 			after_hit();
 		}
 

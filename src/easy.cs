@@ -802,7 +802,9 @@ public class easy : MonoBehaviour {
 			return ;
 		}
 		
-		
+		for(int i = 0; i < inpot.Count; i++){
+			inpout(i);
+		}
 		
 	}
 	
@@ -910,6 +912,7 @@ public class easy : MonoBehaviour {
 		
 		if(Input.GetButton("Start_"+iam) && inpot[iam].play == false ){
 			Create_Perso(iam);
+			inpot[iam].play = true;
 		}
 		
 		

@@ -61,6 +61,9 @@ public class start : StateMachineBehaviour {
 		// Enum members are used as method names via Invoke, so they must match Basic_anim methods.
 		action.make = iam.ToString();
 		action.Invoke(make_start.ToString(), 0f);
+		if (call_start != string.Empty) {
+			action.Invoke(call_start, 0f);
+		}
 
 		if (resest_onetime) {
 			action.onetime = false;
@@ -90,6 +93,9 @@ public class start : StateMachineBehaviour {
 
 		// Runs on every frame of the state.
 		action.change_action(make_update.ToString());
+		if (call_update != string.Empty) {
+			action.Invoke(call_update, 0f);
+		}
 		action.Every_Update();
 
 		if (magnitude) {
@@ -104,6 +110,9 @@ public class start : StateMachineBehaviour {
 		}
 
 		action.Invoke(make_exit.ToString(), 0f);
+		if (call_end != string.Empty) {
+			action.Invoke(call_end, 0f);
+		}
 		action.Every_End();
 
 		if (IkPass) {

@@ -62,6 +62,12 @@ public class BallTests : World
 		Assert.Equal("Service", p1.state);
 		Assert.Equal("Move", p2.state);
 		Assert.True(p2.transform.position.z > 5);
+		Land(p1.GetComponent<CharacterController>());   // the serve
+		Assert.True(e.ball.useGravity && !e.service);
+		Host.Seconds(1);
+		p1.Play();
+		Host.Frame();
+		Assert.Equal("shoot", p1.state);
 
 		Land(out1);
 		Assert.Equal("15", e.txt_p2.text);

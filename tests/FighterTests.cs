@@ -39,6 +39,49 @@ public class FighterTests : World
 	}
 
 	[Fact]
+	public void J27_a_pushed_fighter_without_strafe_comes_to_rest()
+	{
+		var bot = Level.Fighter("bot", true);
+		bot.AddComponent<CharacterController>();
+		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { bot }; l.bot_nombre = 1; });
+		Host.Seconds(0.3f);
+		var b = Level.Named("bot(Clone)")[0];
+		var from = b.transform.position;
+		e.scriptplayer.Velo_on_dash = 1;
+		b.SendMessage("takedmg", e.scriptplayer);
+		Host.Seconds(2);
+		var at = b.transform.position;
+		Assert.NotEqual(from, at);
+		Host.Seconds(1);
+		Assert.True(Vector3.Distance(at, b.transform.position) < 0.01f);
+	}
+
+	[Fact]
+	public void J27_a_state_calling_letmount_mounts_the_car_near_on_GoMount_and_dismounts_on_the_next_press()
+	{
+		ETCButton bt = null;
+		var e = Level.Make(l => { l.create_player = true; l.car = new GameObject("mount"); bt = new GameObject("GoMount").AddComponent<ETCButton>(); });
+		Host.Seconds(0.3f);
+		var p = e.scriptplayer;
+		p.mount_offset = Vector3.up;
+		e.car.transform.position = p.transform.position + new Vector3(3, 0, 0);
+		var st = ScriptableObject.CreateInstance<start>();
+		st.call_update = "letmount";
+		p.meca.AddBehaviour("ride", st);
+		p.meca.Play("ride");   // the first callback only finds its Basic_anim
+		Host.Frames(2);
+		bt.Press();
+		Host.Frames(2);
+		bt.Release();
+		Assert.True(p.isMount && p.meca.GetBool("Mount"));
+		Assert.Equal(p.transform.position + Vector3.up, e.car.transform.position);
+		bt.Press();
+		Host.Frames(2);
+		bt.Release();
+		Assert.False(p.isMount);
+	}
+
+	[Fact]
 	public void J27_a_fighter_landing_away_from_the_origin_explodes_on_those_around()
 	{
 		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });

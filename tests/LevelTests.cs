@@ -157,13 +157,15 @@ public class LevelTests : World
 			l.camopose = new[] { Level.Spot("c0", 1), Level.Spot("c1", 2) };
 			l.camopose[1].transform.localScale = new Vector3(30, 1, 1);
 			l.inpot.Add(new easy.control());
+			l.inpot.Add(new easy.control());
 		});
-		Host.Seconds(0.2f);
-		Input.axes["L_XAxis_0"] = 0.5f;
-		Input.buttons.Add("Start_0");
-		e.inpout(0);
-		Assert.Equal(0.5f, e.inpot[0].h);
-		Assert.Equal("Perso", e.player.name);
+		Host.Seconds(1.7f);   // ready
+		Input.axes["L_XAxis_1"] = 0.5f;
+		Input.buttons.Add("Start_1");
+		Host.Frames(3);
+		Assert.Equal(0.5f, e.inpot[1].h);
+		Assert.Equal((false, true), (e.inpot[0].play, e.inpot[1].play));
+		Assert.Equal(1, Level.Named("Perso").Single().iam);
 		e.scriptplayer.life = 1;
 		e.hit_player();
 		Assert.Equal(0, e.UIlife.count);

@@ -69,4 +69,20 @@ public class UseTests : World
 		Assert.Equal(20, go.transform.position.x);
 		Assert.Null(go.GetComponent<Use>());
 	}
+
+	[Fact]
+	public void J34_Active_On_End_applies_its_effects_once_when_the_level_ends()
+	{
+		var e = Level.Make();
+		Host.Seconds(0.3f);
+		var banner = new GameObject("banner");
+		var u = new GameObject("use").AddComponent<Use>();
+		u.Active_On_End = true;
+		u.Obj_Set_Active = new[] { banner };
+		Host.Frames(2);
+		Assert.True(banner.activeSelf);
+		e.finish();
+		Host.Frames(4);
+		Assert.False(banner.activeSelf);
+	}
 }
