@@ -36,10 +36,9 @@ public class GroupUi : MonoBehaviour {
 	
 	public void change (int cw)
 	{
-		// change can run before Start. The refill then keeps the own Image, which is why the loops
-		// skip this gameObject.
+		// change can run before Start. The refill leaves out the own Image, as Start does.
 		if(all.Length == 0){
-		all =GetComponentsInChildren<Image>();
+		Start();
 		
 		
 		}

@@ -11,13 +11,15 @@ public class BootTests : World
 		Host.AddScene("Menu", () => new GameObject("check").AddComponent<CheckGameManager>());
 		Host.LoadScene("Menu");
 		Host.Frame();
+		var first = GameManager.me;
 		Application.LoadLevel("Menu");
 		Host.Frames(2);
 
 		var managers = Object.FindObjectsOfType<GameManager>();
 		Assert.Single(managers);
 		Assert.Equal("GameManager", managers[0].name);
-		Assert.Same(GameManager.me, managers[0]);
+		Assert.Same(first, managers[0]);
+		Assert.Same(GameManager.me, first);
 		Assert.Contains("Init YOUR_ADMOB_UNIT_ID", AndroidAdMobController.calls);
 	}
 

@@ -113,10 +113,8 @@ public class LevelTests : World
 			l.bot_cow = new GameObject("cow", typeof(Animator));
 			l.bouton_shoot = new GameObject("shoot", typeof(ETCButton));
 			l.cam_player = new GameObject("cam_player");
-			var i = new GameObject("invo").AddComponent<invo>();
-			i.all.Add(Host.Prefab("loot"));
-			i.txt_money = i.gameObject.AddComponent<Text>();
 		});
+		var v = Inv.Build(false);
 		Host.Seconds(0.3f);
 		var p = e.scriptplayer;
 		p.life = 1;
@@ -125,7 +123,7 @@ public class LevelTests : World
 		e.player_shoot();
 		e.player_shoot();
 		Assert.InRange(e.score, 1500, 2999);
-		Assert.Single(GameManager.me.item_bag);
+		Assert.Equal(GameManager.me.item_bag.Single(), v.Panel_loot.GetComponentInChildren<Item>().loot.id);
 		Assert.Equal(5, p.life);
 		Assert.Equal("Base Layer.hit", p.meca.currentState);
 		Assert.Equal("Base Layer.dead", e.bot_cow.GetComponent<Animator>().currentState);

@@ -39,6 +39,7 @@ public class MenuTests : World
 		info.txt_score = Ui.Add<Text>(bt, "score");
 		info.txt_level = Ui.Add<Text>(bt, "level");
 		info.group = Ui.Add<GroupUi>(bt, "stars");
+		info.group.gameObject.AddComponent<Image>();   // the star row's own background
 		info.group.doo = GroupUi.Do.score;
 		for (int i = 0; i < 3; i++) Ui.Add<Image>(info.group.gameObject, "star");
 		var m = new GameObject("Menu").AddComponent<Menu>();

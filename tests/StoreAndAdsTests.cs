@@ -74,7 +74,10 @@ public class StoreAndAdsTests : World
 		int Shown() => ads.Count(c => c == "ShowInterstitialAd");
 		int End(float wait) { easy.me.isfinish = false; easy.me.finish(); Host.Seconds(wait); return Shown(); }
 		Assert.Equal(1, End(1));
-		Assert.Equal(1, End(60));
+		Assert.Equal(1, End(57));   // shown about 0.5 s after a finish, so re-armed 60 s after that
+		Assert.False(GameManager.me.pub_ready);
+		Host.Seconds(3);
+		Assert.True(GameManager.me.pub_ready);
 		Assert.Equal(2, End(1));
 		invo.me.tryquit();
 		Assert.Equal(3, Shown());
