@@ -64,6 +64,7 @@ public class StoreAndAdsTests : World
 			inv.zone_hand = inv.zone_stuff = inv.craft2 = inv.craft3 = Make<DropZone>();
 			inv.zone_all = new DropZone[0];
 			inv.Panel_base_menu = inv.Panel_all_menu = new GameObject[0];
+			inv.txt_money = Make<Text>();
 		});
 		var ads = AndroidAdMobController.calls;
 		ads.Clear();
