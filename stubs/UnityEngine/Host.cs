@@ -123,11 +123,11 @@ namespace UnityEngine
 		{
 			float now = Time.time + 1e-5f;
 			var due = invokes.Where(i => i.time <= now).Select(i => (i.time, i.seq, (object)i))
-				.Concat(coroutines.Where(c => c.waiting is WaitForSeconds w && w.until <= now).Select(c => (((WaitForSeconds)c.waiting).until, ((WaitForSeconds)c.waiting).seq, (object)c)))
+				.Concat(coroutines.Select(c => (c, w: c.waiting as WaitForSeconds)).Where(x => x.w != null && x.w.until <= now).Select(x => (x.w.until, x.w.seq, (object)x.c)))
 				.OrderBy(d => d.Item1).ThenBy(d => d.Item2).Select(d => d.Item3).ToList();
 			foreach (var d in due)
 			{
-				if (d is Coroutine c) { if (!c.done) { c.waiting = null; Step(c); } continue; }
+				if (d is Coroutine c) { if (c.done) coroutines.Remove(c); else { c.waiting = null; Step(c); } continue; }
 				var i = (Invocation)d;
 				if (!invokes.Contains(i)) continue;
 				if (i.repeat < 0) invokes.Remove(i); else { i.time += i.repeat > 0 ? i.repeat : deltaTime; i.seq = ++seq; }
