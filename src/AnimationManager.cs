@@ -42,6 +42,7 @@ public class AnimationManager :MonoBehaviour {
 	public bool mirroir;
 	public float atk_distance;
 	public bool end;
+	int win=1;
 	public void FixedUpdate() {
 		// Speed from the position change this step, e.g. 0.1 units over a 0.02 s step gives 5
 		// units/s.
@@ -163,14 +164,15 @@ public class AnimationManager :MonoBehaviour {
 		
 	public void Fun() {
 		this.state = "win";
-		int fun=1;
+		// Entering Fun picks anew, whatever Move or Shoot left in onetime; the pick is kept after.
+		if (!end) onetime = false;
 		end=true;
 		if (!onetime) {
 			onetime = true;
 			// The int overload of Random.Range excludes 5, so this picks win1 to win4.
-			fun = (int)UnityEngine.Random.Range (1, 5);
+			win = (int)UnityEngine.Random.Range (1, 5);
 		}
-		aninme.Play ("Base Layer.win"+fun.ToString());
+		aninme.Play ("Base Layer.win"+win.ToString());
 	}
 
 	public void def() {

@@ -25,7 +25,6 @@ public class Basic_anim : MonoBehaviour
     public float max_base_speed =5f;
     public float max_mount_speed =15f;
 
-    [SerializeField]
     public enum MoveStyle
     {
         nothing, Nav, Car,Rig,
@@ -143,17 +142,14 @@ public class Basic_anim : MonoBehaviour
         public int Energie_cost;
     }
 
-    [SerializeField]
     public enum Direction_vector
     {
         nothing, forward, backward, left, right, up, down,hit
     }
-    [SerializeField]
     public enum EMenuMode
     {
         no, Atk, Jump_Start, Jump, Jump_end
     }
-    [SerializeField]
     public enum Imake
     {
         no, jump, atk, shoot, hit,bighit,dash,Explosion,atk2,atk3,atk4
@@ -303,7 +299,7 @@ public class Basic_anim : MonoBehaviour
         start.y += 0.35f;
         
         Debug.DrawLine(start, start + transform.forward * 0.5f,Color.red, 1f);
-        if (Physics.Raycast(start, start + transform.forward, out ray, 0.5f, layerMask))
+        if (Physics.Raycast(start, transform.forward, out ray, 0.5f, layerMask))
         {
             surfaceNormal = Vector3.Lerp(surfaceNormal, ray.normal, lerpSpeed * Time.deltaTime);
             return ray.collider.gameObject;
@@ -392,6 +388,8 @@ public class Basic_anim : MonoBehaviour
     {
         onetime = false;
         can_move = true;
+        if (nav != null)
+            nav.Resume();
         gameObject.BroadcastMessage("ready_to_fight", false, SendMessageOptions.DontRequireReceiver);
     }
 
@@ -608,6 +606,7 @@ public class Basic_anim : MonoBehaviour
 
     public void bot_now()
     {
+        if (Target == null) return;
 
         Vector3 ss = Startpos;
         float dist = Vector3.Distance(transform.position, Target.transform.position);
@@ -948,7 +947,7 @@ public class Basic_anim : MonoBehaviour
         {
             easy.me.life--;
             easy.me.UIlife.change(easy.me.life);
-            if (life <= 0)
+            if (easy.me.life <= 0)
             {
                 easy.me.finish();
             }
@@ -987,7 +986,7 @@ public class Basic_anim : MonoBehaviour
         }
     }
 
-    public void OnColliderStay(Collision Other)
+    public void OnCollisionStay(Collision Other)
     {
         if (Other.gameObject.tag == "Cheval")
         {
@@ -1101,7 +1100,7 @@ public class Basic_anim : MonoBehaviour
     }
     public void tree()
     {
-        if (UnityEngine.Random.Range(0, 75) > 75)
+        if (UnityEngine.Random.Range(0, 100) > 75)
         {
             pause = true;
         }

@@ -75,9 +75,9 @@ public class Ending : MonoBehaviour
 			  fin_score.text = "Good Game";		
 			}
 	GameManager.me.money += easy.me.score;
-	// The stored value rises by one, then the score replaces it if higher. With 100 stored, a
-	// score of 80 leaves 101 and a score of 150 leaves 150.
-	GameManager.me.lvl[GameManager.me.inlevel]++;
+	// A finished level with no record gets 1, so the next level opens; then the score replaces the
+	// record if higher. With 100 stored, a score of 80 leaves 100 and a score of 150 leaves 150.
+	if(GameManager.me.lvl[GameManager.me.inlevel] == 0) GameManager.me.lvl[GameManager.me.inlevel]++;
 			if(easy.me.score > GameManager.me.lvl[GameManager.me.inlevel] ){
 	    GameManager.me.lvl[GameManager.me.inlevel] = easy.me.score;
 			}

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 
 public class GroupUi : MonoBehaviour {
 
-	[SerializeField]
 	public enum Do{
 		life,energie,score,money,nothing
 	}
@@ -73,12 +72,12 @@ public class GroupUi : MonoBehaviour {
 		
 		switch(doo){
 		case Do.life:
-			if(easy.me.scriptplayer != null){
+			if(easy.me != null && easy.me.scriptplayer != null){
 			now = easy.me.scriptplayer.life ;
 			}
 		break;
 		case Do.energie :
-			if(easy.me.scriptplayer!= null){
+			if(easy.me != null && easy.me.scriptplayer!= null){
 			now = easy.me.scriptplayer.Energie ;
 			}
 		break;

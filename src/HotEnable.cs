@@ -75,7 +75,6 @@ public class HotEnable : MonoBehaviour {
 		mySequence.Play();
 	}
 	
-	[SerializeField]
 	public enum Do{
 		scale,
 		move,

@@ -5,7 +5,6 @@ public class Image_help : MonoBehaviour {
 
 	public Do doo;
 	
-	[SerializeField]
 	public enum Do{
 		basic,
 		Money,

@@ -351,6 +351,7 @@ public class Menu : MonoBehaviour {
 						if (son_cant_buy!=null){
 							son_cant_buy.Play();
 						}
+						return;
 						
 					}
 				} else if (nu == 1){
@@ -361,6 +362,7 @@ public class Menu : MonoBehaviour {
 						if (son_cant_buy!=null){
 							son_cant_buy.Play();
 						}
+						return;
 						
 					}
 				} else if (nu == 2){
@@ -371,6 +373,7 @@ public class Menu : MonoBehaviour {
 						if (son_cant_buy!=null){
 							son_cant_buy.Play();
 						}
+						return;
 						
 					}
 				} else if (nu == 3){
@@ -381,6 +384,7 @@ public class Menu : MonoBehaviour {
 						if (son_cant_buy!=null){
 							son_cant_buy.Play();
 						}
+						return;
 						
 					}
 				}

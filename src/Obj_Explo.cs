@@ -37,7 +37,7 @@ void OnCollisionEnter(Collision collision) {
 		  if(player){  
 		easy.me.crash();
 		
-		   }
+		   }else{Destroy(this.gameObject);}
 		  
 		GameObject g = Instantiate(easy.me.explosion, this.transform.position, Quaternion.identity) as GameObject;
 		

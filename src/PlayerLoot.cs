@@ -19,6 +19,7 @@ public class PlayerLoot : MonoBehaviour {
 	
 		// The first retarget happens after one second. rand then schedules itself again.
 		Invoke("rand",1f);
+		coll =GameObject.Find("ZONE").GetComponent<PolygonCollider2D>();
 		this.gameObject.tag = "Player";
 		this.name  = iam.ToString(); 
 	}
@@ -32,7 +33,7 @@ public class PlayerLoot : MonoBehaviour {
 	   
 	   // The integer Range(1,2) always returns 1, so the target changes every second.
 	   Invoke("rand",Random.Range(1,2));
-	 // coll is first set here, one second after Start.
+	 // coll is set in Start, and again here.
 	 coll =GameObject.Find("ZONE").GetComponent<PolygonCollider2D>(); 
 	}
 	

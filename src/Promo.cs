@@ -108,7 +108,7 @@ public class Promo : MonoBehaviour, IPointerDownHandler
 
 		Debug.Log("texture Chargée");
 		
-		if (hasNetwork){
+		if (hasNetwork && loadedtexture.error == null){
 			gameObject.GetComponent<UnityEngine.UI.RawImage>().texture=loadedtexture.texture;
 			Debug.Log("Network Loading External promo pic");
 

@@ -7,7 +7,6 @@ public class Sactive : MonoBehaviour
 /// </summary>
 
 
-[SerializeField]
 public enum Do
 	{
 		time,

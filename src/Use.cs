@@ -296,7 +296,7 @@ public class Use : MonoBehaviour, IPointerUpHandler, IDragHandler, IEventSystemH
 		if (Obj_Set_Active.Length != 0) {
 			foreach (GameObject e in Obj_Set_Active) {
 				// Flips each object's state rather than forcing it on.
-				e.SetActive(!e.activeInHierarchy);
+				e.SetActive(!e.activeSelf);
 			}
 		}
 

@@ -81,7 +81,7 @@ public class Weapon : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.15f);
 
-		obj_effect.SetActive(false);
+		if(obj_effect != null) obj_effect.SetActive(false);
 	}
 
 	// Update is called once per frame

@@ -644,7 +644,8 @@ public class easy : MonoBehaviour {
 
 		
 		GameObject bot_i = bot[Random.Range(0,bot.Length)] ;
-		GameObject bot_x = Instantiate(bot_i, targetspawn[Random.Range(0, targetspawn.Length)].transform.position, targetspawn[Random.Range(0, targetspawn.Length)].transform.rotation) as GameObject;
+		GameObject spawn = targetspawn[Random.Range(0, targetspawn.Length)];
+		GameObject bot_x = Instantiate(bot_i, spawn.transform.position, spawn.transform.rotation) as GameObject;
 		
 		if(bot_x.GetComponent<Basic_anim>() != null ){
 			bot_x.GetComponent<Basic_anim>().iam = 0 ;
@@ -707,7 +708,7 @@ public class easy : MonoBehaviour {
 		Debug.Log("bot_Shoot");
 		scriptplayer.life -- ;
 		GameManager.me.money = 0;
-		if(life <= 0){
+		if(scriptplayer.life <= 0){
 			player.GetComponent<Animator>().Play("dead");
 			bot_cow.GetComponent<Animator>().Play("hit");
 			finish();

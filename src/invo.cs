@@ -16,7 +16,6 @@ public class invo : MonoBehaviour
 	/// </summary>
 	static public invo me { get; private set; }
 	public imake make;
-	[SerializeField]
 	public enum imake
 	{
 		sacs,
@@ -24,7 +23,6 @@ public class invo : MonoBehaviour
 		craft,
 		stuff
 	}
-	[SerializeField]
 	public enum rare
 	{
 		Noobs,
@@ -123,8 +121,8 @@ public class invo : MonoBehaviour
 			GameManager.me.item_bag.Add(id);
 			// The coroutine is started by name, so renaming Create_Loot breaks this call.
 			StartCoroutine("Create_Loot" , id);
-			if (Loot_Direct==true) {
-				igot.Add(id );
+			// igot is the bag itself once TryOpen has made the cards; before that TryOpen makes this one.
+			if (Loot_Direct==true && igot == GameManager.me.item_bag) {
 				List<int> go = new List<int>();
 				go.Add(id);
 				Create_card (go,zone_hand.transform );
@@ -133,7 +131,7 @@ public class invo : MonoBehaviour
 	}
 	/// <summary>
 	/// Puts the given id into GameManager.me.item_bag. It only gets a card when Loot_Direct is
-	/// on, and iam must be a valid index into all.
+	/// on and the inventory is open, and iam must be a valid index into all.
 	/// </summary>
 	public void drop_this_loot(int iam)
 	{
@@ -145,8 +143,7 @@ public class invo : MonoBehaviour
 
 		
 		GameManager.me.item_bag.Add(iam);
-		if (Loot_Direct==true) {
-			igot.Add(iam );
+		if (Loot_Direct==true && igot == GameManager.me.item_bag) {
 			List<int> go = new List<int>();
 			go.Add(iam);
 			Create_card (go,zone_hand.transform );

@@ -86,11 +86,11 @@ public class pays_camera : MonoBehaviour {
 				flag.sprite = selection.flag;
 			}
 			transform.LookAt(Vector3.zero);
-			if(ETCInput.GetButton("droite"))
+			if(ETCInput.GetButtonDown("droite"))
 			{
 				select ++;
 			}
-			if(ETCInput.GetButton("gauche"))
+			if(ETCInput.GetButtonDown("gauche"))
 			{
 				select --;
 			}

@@ -77,6 +77,13 @@ public class BallTests : World
 		Assert.Equal("game", e.txt_p1.text);
 		Assert.True(e.youwin);
 		Assert.NotNull(GameObject.Find("Canvas_end(Clone)"));
+		p1.onetime = true;   // as Move leaves it
+		e.order();
+		Host.Frame();
+		var win = p1.aninme.currentState;
+		Host.Frames(2);
+		Assert.Equal(("win", win), (p1.state, p1.aninme.currentState));
+		Assert.NotEqual("Base Layer.win1", win);   // the pick under this seed
 
 		Host.Reset();
 		Match();

@@ -80,6 +80,10 @@ public class CarTests : World
 		barrel.SendMessage("OnCollisionEnter", new Collision(e.car.GetComponent<Collider>(), Vector3.zero));
 		Assert.InRange(e.score, 154, 220);
 		Assert.NotNull(GameObject.Find("boom(Clone)"));
+		Host.Frame();
+		Assert.False(barrel);
+		barrel = new GameObject("barrel", typeof(Obj_Explo)).GetComponent<Obj_Explo>();
+		barrel.life = 0;
 		barrel.takedmg(1);
 		Host.Frame();
 		Assert.False(barrel);

@@ -33,7 +33,7 @@ public class EndingTests : World
 
 		easy.me.finish();
 		Host.Seconds(1.1f);
-		Assert.Equal(151, gm.lvl[2]);
+		Assert.Equal(150, gm.lvl[2]);   // a lower score leaves the best as it is
 		Assert.Equal(1, gm.lvl_star[2]);
 		Object.FindObjectOfType<Ending>().change_scene();
 		Host.Frame();

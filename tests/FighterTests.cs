@@ -39,11 +39,11 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_pushed_fighter_without_strafe_comes_to_rest()
+	public void J27_a_pushed_fighter_without_strafe_comes_to_rest_and_a_hit_on_the_last_game_life_ends()
 	{
 		var bot = Level.Fighter("bot", true);
 		bot.AddComponent<CharacterController>();
-		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { bot }; l.bot_nombre = 1; });
+		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { bot }; l.bot_nombre = 1; l.UIlife = new GameObject("life").AddComponent<GroupUi>(); });
 		Host.Seconds(0.3f);
 		var b = Level.Named("bot(Clone)")[0];
 		var from = b.transform.position;
@@ -54,6 +54,18 @@ public class FighterTests : World
 		Assert.NotEqual(from, at);
 		Host.Seconds(1);
 		Assert.True(Vector3.Distance(at, b.transform.position) < 0.01f);
+
+		e.life = 1;
+		e.scriptplayer.SendMessage("takedmgB");   // the last life on the player's button
+		Assert.True(e.isfinish);
+	}
+
+	[Fact]
+	public void J27_a_bot_with_no_one_to_target_runs_its_frames()
+	{
+		Level.Make(l => { l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });
+		Host.Seconds(0.3f);
+		Assert.DoesNotContain("NullReferenceException", Printed(() => Host.Frames(2)));
 	}
 
 	[Fact]
@@ -101,6 +113,10 @@ public class FighterTests : World
 		Assert.Null(p.Explosion_obj);
 		Assert.NotNull(GameObject.Find("boom(Clone)"));
 		Assert.Equal(life - 1, bot.life);
+		var wall = new GameObject("wall", typeof(BoxCollider)) { layer = 8 };
+		wall.transform.position = p.transform.position + p.transform.forward * 0.9f + Vector3.up * 0.35f;
+		Host.Frame();
+		Assert.Same(wall, p.hit_forward_obj);
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ public class GlobeTests : World
 	{
 		var b = GameObject.Find(button).GetComponent<ETCButton>();
 		b.Press();
-		Host.Frame();
+		Host.Frames(3);   // held: one step a press
 		b.Release();
 		Host.Frame();
 	}

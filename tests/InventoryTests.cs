@@ -97,12 +97,15 @@ public class InventoryTests : World
 		gm.fakeloot = 2;
 		gm.ilvl = 10;
 		var v = Inv.Build(false);
-		v.shop_open = true;
+		v.shop_open = v.Loot_Direct = true;
 		Host.Build(() => new GameObject("start").AddComponent<StartInvo>());
 		Host.Seconds(0.2f);
 
 		Assert.Equal(0, gm.fakeloot);
 		Assert.Equal(4, gm.item_bag.Count);
+		Assert.Equal(gm.item_bag.Select(i => i + "L" + i), Inv.Names(v.zone_hand));
+		v.drop_loot();   // open: the drop gets its card at once
+		Assert.Equal(5, gm.item_bag.Count);
 		Assert.Equal(gm.item_bag.Select(i => i + "L" + i), Inv.Names(v.zone_hand));
 		Assert.Equal(new[] { "7L7" }, Inv.Names(v.zone_stuff));
 		Assert.Equal(3, v.pshop.transform.childCount);

@@ -134,13 +134,12 @@ public class LevelTests : World
 
 		e.bot_cow = new GameObject("cow2", typeof(Animator));
 		e.shoot_ready = true;
-		e.life = 1;
 		e.after_shoot();
 		Assert.Equal(4, p.life);
 		Assert.Equal(0, GameManager.me.money);
 		Assert.False(e.isfinish);
 		e.shoot_ready = true;
-		e.life = 0;
+		p.life = 1;
 		e.after_shoot();
 		Assert.Equal("Base Layer.dead", p.meca.currentState);
 		Assert.True(e.isfinish);

@@ -80,6 +80,9 @@ public class MenuTests : World
 		var three = map.GetChild(2).GetComponent<Menu_info>();
 		Assert.Equal(("", "2", false, true), (two.txt_score.text, two.txt_level.text, two.cadena.activeSelf, two.bouto.enabled));
 		Assert.Equal(("", true, false), (three.txt_level.text, three.cadena.activeSelf, three.bouto.enabled));
+		typeof(easy).GetProperty("me").SetValue(null, null);   // no level has run
+		Ui.Add<GroupUi>(GameObject.Find("Map"), "lives");
+		Assert.DoesNotContain("Exception", Printed(Host.Frame));
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,14 +25,8 @@ public class StoreAndAdsTests : World
 		Assert.True(gm._isInited);
 		Assert.True(menu.bt_inapp.activeSelf);
 
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
 		Debug.verbose = true;
-		menu.Buy_all();
-		Host.Frames(3);
-		Console.SetOut(console);
-		Assert.Contains("Product Purchase Failed", log.ToString());
+		Assert.Contains("Product Purchase Failed", Printed(() => { menu.Buy_all(); Host.Frames(3); }));
 		Assert.Equal(3, gm.car.Concat(gm.perso).Concat(gm.weapon).Count(s => s.igot));
 		Assert.Equal(10000, gm.money);
 	}

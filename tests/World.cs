@@ -23,6 +23,16 @@ public abstract class World : IDisposable
 
 	public void Dispose() { Host.Reset(); }
 
+	// What was printed while act ran (logged exceptions always are).
+	protected static string Printed(Action act)
+	{
+		var log = new StringWriter();
+		var console = Console.Out;
+		Console.SetOut(log);
+		try { act(); } finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	// A scene object with components, built as a scene holds it (fields set before Awake by Host.Build).
 	protected static T Make<T>(string name = null, GameObject parent = null) where T : Component
 	{

@@ -133,7 +133,7 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
-	public class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 
