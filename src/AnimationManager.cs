@@ -170,7 +170,7 @@ public class AnimationManager :MonoBehaviour {
 		if (!onetime) {
 			onetime = true;
 			// The int overload of Random.Range excludes 5, so this picks win1 to win4.
-			win = (int)UnityEngine.Random.Range (1, 5);
+			win = UnityEngine.Random.Range (1, 5);
 		}
 		aninme.Play ("Base Layer.win"+win.ToString());
 	}

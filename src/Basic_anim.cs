@@ -217,7 +217,7 @@ public class Basic_anim : MonoBehaviour
             if (bot)
             {
                 GameObject who = stuff_obj[UnityEngine.Random.Range(0, stuff_obj.Length)];
-                GameObject ss = (GameObject)Instantiate(who, stuffpos.transform.position, who.transform.rotation);
+                GameObject ss = Instantiate(who, stuffpos.transform.position, who.transform.rotation);
                 ss.transform.parent = stuffpos.transform;
                 ss.transform.localEulerAngles = Vector3.zero;
                 ss.transform.localPosition = Vector3.zero;
@@ -225,7 +225,7 @@ public class Basic_anim : MonoBehaviour
             else
             {
                 GameObject aa = GameManager.me.weapon[GameManager.me.inweapon].iam;
-                GameObject ss = (GameObject)Instantiate(aa, stuffpos.transform.localPosition, Quaternion.identity);
+                GameObject ss = Instantiate(aa, stuffpos.transform.localPosition, Quaternion.identity);
                 ss.transform.parent = stuffpos.transform;
                 ss.transform.localEulerAngles = Vector3.zero;
                 ss.transform.localPosition = Vector3.zero;
@@ -334,7 +334,7 @@ public class Basic_anim : MonoBehaviour
                 Vector3 hh = transform.position;
                 hh.y += 1.25f;
                 hh += transform.forward * 0.75f;
-                GameObject zz = Instantiate(daa.attackFX, hh, transform.rotation) as GameObject;
+                GameObject zz = Instantiate(daa.attackFX, hh, transform.rotation);
                 zz.transform.parent = transform;
                 Destroy(zz, 1.5f);
             }
@@ -397,7 +397,7 @@ public class Basic_anim : MonoBehaviour
     {
 
         Debug.Log("Explosion");
-        GameObject go = Instantiate(expl, transform.position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(expl, transform.position, Quaternion.identity);
         RaycastHit[] hits = Physics.SphereCastAll(transform.position, 15, transform.up, 15);
         for (int i = 0; i < hits.Length; i++)
         {
@@ -411,7 +411,7 @@ public class Basic_anim : MonoBehaviour
     public void Shoot(GameObject obj)
     {
 
-       GameObject gg = (GameObject)Instantiate(obj, transform.position + shootpos, transform.rotation);
+       GameObject gg = Instantiate(obj, transform.position + shootpos, transform.rotation);
        Destroy(gg, 1f);
         gg.GetComponent<Missile>().mono = this;
     }
@@ -488,7 +488,7 @@ public class Basic_anim : MonoBehaviour
         select_action(action.make);
         action.combo++;
         combo = 0;
-        float dd = UnityEngine.Random.Range(1, 1);
+        int dd = UnityEngine.Random.Range(1, 1);
 
 
         velocity_boost_on_impact = (transform.position - action.gameObject.transform.position).normalized * action.Velo_on_dash;
@@ -505,7 +505,7 @@ public class Basic_anim : MonoBehaviour
         if (!invu && !dead)
         {
             invu = true;
-            life -= (int)dd;
+            life -= dd;
             Energie = Mathf.Clamp(Energie + 10, 0, 100);
             meca.SetInteger("energie", Energie);
             easy.me.score += UnityEngine.Random.Range(100, 200);
@@ -1040,11 +1040,11 @@ public class Basic_anim : MonoBehaviour
 
     public int select_action(string select)
     {
-        if (select.ToString() != "no")
+        if (select != "no")
         {
             for (int i = 0; i < Action.Count; i++)
             {
-                if (Action[i].mode == (Imake)System.Enum.Parse(typeof(Imake), string.Empty + select))
+                if (Action[i].mode == (Imake)System.Enum.Parse(typeof(Imake), select))
                 {
                     return i;
                 }

@@ -91,7 +91,7 @@ public class Generation : MonoBehaviour {
                 string thisname = namegen[j].GetNextRandomName();
                 temp_item.name = thisname;
                 temp_item.rname = thisname;
-                thisobj.name = Count.ToString()+ base_name + string.Empty + thisname;
+                thisobj.name = Count.ToString()+ base_name + thisname;
                 Count++;
                 g++;
                 // ilvl rises by one every 10 items, across all tiers.

@@ -86,13 +86,13 @@ public class GenerationGameMan : MonoBehaviour
 				// The bonus is overwritten on each pass, so only the last index counts. For i = 4
 				// it is 4 plus 2 to 4, which gives 6 to 8. For i = 0 it is 0.
 				if(boost_agi == true ){
-				bonus_agi = i+ (int)Random.Range( i * 0.5f ,(float)i);      			
+				bonus_agi = i+ (int)Random.Range( i * 0.5f , i);      			
 				}
 				if(boost_def == true ){
-				bonus_def = i+ (int)Random.Range( i * 0.5f ,(float)i);      			
+				bonus_def = i+ (int)Random.Range( i * 0.5f , i);      			
 				}
 				if(boost_str == true ){
-				bonus_str = i + (int)Random.Range( i * 0.5f ,(float)i);      			
+				bonus_str = i + (int)Random.Range( i * 0.5f , i);      			
 				}
 		}
 		

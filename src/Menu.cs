@@ -123,7 +123,7 @@ public class Menu : MonoBehaviour {
 			Destroy(new_item);
 		}
 
-		new_item = Instantiate(thing, pose.position, pose.rotation) as GameObject;
+		new_item = Instantiate(thing, pose.position, pose.rotation);
 		new_item.transform.localScale = Scale;
 		if (buy_perso){
 			new_item.AddComponent<HotEnable>();
@@ -322,7 +322,7 @@ public class Menu : MonoBehaviour {
 			float p_x = bx + largeurBT *(i % scoll);
 			float p_y = by - hauteurBT * Mathf.RoundToInt(i / scoll);
 			
-			GameObject MenuButtonTemp = Instantiate(obj_bouton,new Vector3(p_x,p_y,0),Quaternion.identity) as GameObject;
+			GameObject MenuButtonTemp = Instantiate(obj_bouton,new Vector3(p_x,p_y,0),Quaternion.identity);
 			
 			
 			float misss = (i+1+page);

@@ -66,7 +66,7 @@ public class Txt_Help_gui : MonoBehaviour
 
         if (doo == Do.Money)
         {
-            txt.text =  str +  string.Empty + GameManager.me.money.ToString();
+            txt.text =  str + GameManager.me.money.ToString();
 
 
         }else if (doo == Do.cost_car)
@@ -74,7 +74,7 @@ public class Txt_Help_gui : MonoBehaviour
 
             if(!GameManager.me.car[Menu.me.page].igot)
             {
-                txt.text = str + string.Empty + Menu.me.Cost*Menu.me.page ;
+                txt.text = str + Menu.me.Cost*Menu.me.page ;
 
             }
             else
@@ -89,7 +89,7 @@ public class Txt_Help_gui : MonoBehaviour
         {
             if (!GameManager.me.perso[Menu.me.page].igot)
             {
-                txt.text = str + string.Empty + Menu.me.Cost * Menu.me.page;
+                txt.text = str + Menu.me.Cost * Menu.me.page;
 
             }
             else
@@ -105,7 +105,7 @@ public class Txt_Help_gui : MonoBehaviour
 
             if (!GameManager.me.weapon[Menu.me.page].igot)
             {
-                txt.text = str + string.Empty + Menu.me.Cost * Menu.me.page;
+                txt.text = str + Menu.me.Cost * Menu.me.page;
 
             }
             else
@@ -137,7 +137,7 @@ public class Txt_Help_gui : MonoBehaviour
 
             if (easy.me.combo != 0)
             {
-                txt.text =  str + string.Empty  + easy.me.combo.ToString();
+                txt.text =  str + easy.me.combo.ToString();
             }
             else
             {
@@ -156,27 +156,27 @@ public class Txt_Help_gui : MonoBehaviour
         }
         else if (doo == Do.name_perso)
         {
-            txt.text =  str + string.Empty  + GameManager.me. perso[iam].name.ToString();
+            txt.text =  str + GameManager.me.perso[iam].name;
 
         }
         else if (doo == Do.name_car)
         {
-            txt.text = str +string.Empty  + GameManager.me.car[iam].name.ToString();
+            txt.text = str + GameManager.me.car[iam].name;
 
         }
         else if (doo == Do.name_weapon)
         {
-            txt.text =  str  + string.Empty + GameManager.me.weapon[iam].name.ToString();
+            txt.text =  str + GameManager.me.weapon[iam].name;
 
         }
         else if (doo == Do.level_perso)
         {
-            txt.text = str + string.Empty + GameManager.me.perso[iam].level.ToString() ;
+            txt.text = str + GameManager.me.perso[iam].level.ToString() ;
 
         }
         else if (doo == Do.ilvl)
         {
-            txt.text =  str + string.Empty + GameManager.me.ilvl.ToString();
+            txt.text =  str + GameManager.me.ilvl.ToString();
 
         }
 

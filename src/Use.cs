@@ -192,7 +192,7 @@ public class Use : MonoBehaviour, IPointerUpHandler, IDragHandler, IEventSystemH
 		}
 
 		if (Insta != null) {
-			GameObject a = (GameObject)Instantiate(Insta, transform.position, Quaternion.identity);
+			GameObject a = Instantiate(Insta, transform.position, Quaternion.identity);
 			Destroy(a, 5f);
 		}
 

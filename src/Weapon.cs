@@ -23,7 +23,7 @@ public class Weapon : MonoBehaviour
 
 		if(effect != null)
 		{
-			obj_effect = Instantiate(effect,shoot_pos.transform.position,shoot_pos.transform.rotation) as GameObject;
+			obj_effect = Instantiate(effect,shoot_pos.transform.position,shoot_pos.transform.rotation);
 			obj_effect.transform.parent = shoot_pos.transform;
 			StartCoroutine("next_frame");
 		}
@@ -52,7 +52,7 @@ public class Weapon : MonoBehaviour
 
 			nextFire = Time.time + fireRate;
 
-			GameObject lol = (GameObject)Instantiate(missile, shoot_pos.transform.position, shoot_pos.transform.rotation);
+			GameObject lol = Instantiate(missile, shoot_pos.transform.position, shoot_pos.transform.rotation);
 			lol.tag = gameObject.tag;
 			
 			lol.GetComponent<Missile>().speed = speed;

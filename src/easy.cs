@@ -170,7 +170,7 @@ public class easy : MonoBehaviour {
 		// LE REPOP DE BASE
 		GameObject[] spawnArea = GameObject.FindGameObjectsWithTag("Respawn");
 		Vector3 spawnSpot = spawnArea[Random.Range(0, spawnArea.Length)].transform.position;
-		GameObject greZZ = Instantiate( repop1, spawnSpot, Quaternion.identity) as GameObject;
+		GameObject greZZ = Instantiate( repop1, spawnSpot, Quaternion.identity);
 		
 	}
 
@@ -179,7 +179,7 @@ public class easy : MonoBehaviour {
 		// LE REPOP DE BASE
 		GameObject[] spawnArea = GameObject.FindGameObjectsWithTag("Finish");
 		Vector3 spawnSpot = spawnArea[Random.Range(0, spawnArea.Length)].transform.position;
-		GameObject greZZ2 = Instantiate( repop2, spawnSpot, Quaternion.identity) as GameObject;
+		GameObject greZZ2 = Instantiate( repop2, spawnSpot, Quaternion.identity);
 		
 	}
 
@@ -358,7 +358,7 @@ public class easy : MonoBehaviour {
 	
 	public void Create_car(){
 		GameObject spawnArea = start_pos[0];
-		GameObject persox = Instantiate( GameManager.me.car[GameManager.me.incar].iam, spawnArea.transform.position, spawnArea.transform.rotation) as GameObject;
+		GameObject persox = Instantiate( GameManager.me.car[GameManager.me.incar].iam, spawnArea.transform.position, spawnArea.transform.rotation);
 		iam = persox;
 		persox.name = "Car";
 		objend.transform.position = bonus[Random.Range( 0, bonus.Length)].transform.position ;
@@ -368,7 +368,7 @@ public class easy : MonoBehaviour {
 	public void Create_Perso(int iam){
 		
 		GameObject spawnArea = start_pos[GameManager.me.inlevel%start_pos.Length];
-		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inperso].iam, spawnArea.transform.position , spawnArea.transform.rotation) as GameObject;
+		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inperso].iam, spawnArea.transform.position , spawnArea.transform.rotation);
 		obj_persox.GetComponent<Basic_anim>().iam = iam ;
 		this.iam = obj_persox ;
 		player = obj_persox ;
@@ -386,7 +386,7 @@ public class easy : MonoBehaviour {
 		
 		start_pos = GameObject.FindGameObjectsWithTag ("Finish");
 		GameObject spawnArea = start_pos[0];
-		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inlevel%GameManager.me.perso.Count].iam, spawnArea.transform.position, spawnArea.transform.rotation) as GameObject;
+		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inlevel%GameManager.me.perso.Count].iam, spawnArea.transform.position, spawnArea.transform.rotation);
 		obj_persox.name = "Boss";
 		boss = obj_persox;
 		scriptboss = obj_persox.GetComponent<Basic_anim> ();
@@ -645,7 +645,7 @@ public class easy : MonoBehaviour {
 		
 		GameObject bot_i = bot[Random.Range(0,bot.Length)] ;
 		GameObject spawn = targetspawn[Random.Range(0, targetspawn.Length)];
-		GameObject bot_x = Instantiate(bot_i, spawn.transform.position, spawn.transform.rotation) as GameObject;
+		GameObject bot_x = Instantiate(bot_i, spawn.transform.position, spawn.transform.rotation);
 		
 		if(bot_x.GetComponent<Basic_anim>() != null ){
 			bot_x.GetComponent<Basic_anim>().iam = 0 ;
@@ -759,7 +759,7 @@ public class easy : MonoBehaviour {
 	
 	IEnumerator dynamit (){
 		
-		GameObject gg = Instantiate(Grenade, player.transform.position , Quaternion.identity) as GameObject;
+		GameObject gg = Instantiate(Grenade, player.transform.position , Quaternion.identity);
 		
 		yield return new WaitForSeconds (1f);
 		

@@ -157,9 +157,9 @@ public class invo : MonoBehaviour
 	{
 		Debug.Log ("Create Loot "+me );
 		Panel_loot.SetActive(true );
-		GameObject carte_temp = Instantiate(carte, transform.position, Quaternion.identity) as GameObject;
+		GameObject carte_temp = Instantiate(carte, transform.position, Quaternion.identity);
 		carte_temp.transform.SetParent(Panel_loot.transform);
-		GameObject obj_temp = Instantiate(all [me], transform.position, Quaternion.identity) as GameObject;
+		GameObject obj_temp = Instantiate(all [me], transform.position, Quaternion.identity);
 		obj_temp.transform.SetParent(carte_temp.transform);
 		carte_temp.GetComponent<Item>().loot = obj_temp.GetComponent<Loot>(); 
 		carte_temp.GetComponent<Item>().only_img = true;
@@ -307,9 +307,9 @@ public class invo : MonoBehaviour
 	{
 		for (int i = 0; i < go.Count ; ++i) {
 			Debug.Log("Create_card"+go[i]);
-			GameObject carte_temp = Instantiate (carte, transform.position, Quaternion.identity) as GameObject;
+			GameObject carte_temp = Instantiate (carte, transform.position, Quaternion.identity);
 			carte_temp.transform.SetParent (where);
-			GameObject obj_temp = Instantiate (all [go[i]], transform.position, Quaternion.identity) as GameObject;
+			GameObject obj_temp = Instantiate (all [go[i]], transform.position, Quaternion.identity);
 			obj_temp.transform.SetParent (carte_temp.transform);
 			carte_temp.GetComponent<Item> ().loot = obj_temp.GetComponent<Loot> ();
 			Lastcraft = carte_temp;

@@ -47,7 +47,7 @@ public class pechecanard : MonoBehaviour {
 		GameObject a = obj[Random.Range(0, obj.Length)];
 		GameObject b = pos[Random.Range(0, pos.Length)];
 
-		ob = (GameObject)Instantiate(a, b.transform.position, b.transform.rotation);
+		ob = Instantiate(a, b.transform.position, b.transform.rotation);
 
 		if (auto_destroy) {
 			Destroy(ob, 3f);

@@ -32,7 +32,7 @@ public class sword : MonoBehaviour {
 			gameObject.transform.root.BroadcastMessage("ready_to_fight", false);
 			other.transform.root.gameObject.SendMessage("hithere", other, SendMessageOptions.DontRequireReceiver);
 
-			GameObject a = (GameObject)Instantiate(easy.me.explosion, other.contacts[0].point, Quaternion.identity);
+			GameObject a = Instantiate(easy.me.explosion, other.contacts[0].point, Quaternion.identity);
 			Destroy(a, 3f);
 
 			Debug.Log("OnTriggerStay SWORD");
