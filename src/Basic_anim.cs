@@ -194,10 +194,6 @@ public class Basic_anim : MonoBehaviour
         {
             nav = gameObject.GetComponent<NavMeshAgent>();
         }
-        
-        Vector3 vv = transform.position;
-        vv += transform.forward * 10;
-        vv.y = 1.5f;
 
         if (bot)
         {
@@ -255,8 +251,6 @@ public class Basic_anim : MonoBehaviour
 
     public void Gold()
     {
-        Vector3 f = transform.position - last_gold;
-
         last_gold = transform.position;
 
 
@@ -397,7 +391,7 @@ public class Basic_anim : MonoBehaviour
     {
 
         Debug.Log("Explosion");
-        GameObject go = Instantiate(expl, transform.position, Quaternion.identity);
+        Instantiate(expl, transform.position, Quaternion.identity);
         RaycastHit[] hits = Physics.SphereCastAll(transform.position, 15, transform.up, 15);
         for (int i = 0; i < hits.Length; i++)
         {
@@ -427,9 +421,7 @@ public class Basic_anim : MonoBehaviour
     {
         Debug.Log("Jump_Start");
 
-        Vector3 vvv = transform.position;
-
-        jump_start = vvv.y;
+        jump_start = transform.position.y;
 
     }
 
@@ -769,8 +761,6 @@ public class Basic_anim : MonoBehaviour
         new_velocity += velocity_boost_on_impact;
         new_velocity += velocity_jump;
 
-        Vector3 gg =  Vector3.zero;
-
         boost = Mathf.MoveTowards(boost, 0, Time.deltaTime * 60);
         velocity_boost_on_impact = Vector3.MoveTowards(velocity_boost_on_impact, Vector3.zero, Time.deltaTime );
         velocity = Vector3.Lerp(velocity, new_velocity,Time.deltaTime * 20);
@@ -782,13 +772,13 @@ public class Basic_anim : MonoBehaviour
         if (!bot)
         {
             if (car != null)
-                car.Move(gg + velocity);
+                car.Move(velocity);
             
         }
         else
         {
             if (car != null)
-                car.Move(gg + velocity);
+                car.Move(velocity);
         }
 
 

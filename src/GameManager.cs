@@ -160,29 +160,22 @@ public class GameManager : MonoBehaviour {
 	
 	public void OnProcessingPurchasedProduct(GooglePurchaseTemplate purchase) {
 
-		int iii = 0;
-
 		foreach (var item in car) {
 
 			item.igot = true;
-			
-			iii++;
+
 		}
 		
-		iii = 0;
 		foreach (var item in perso) {
 			
 			item.igot = true;
 
-			iii++;
 		}
 		
-		iii = 0;
 		foreach (var item in weapon) {
 			
 			item.igot = true;
-			
-			iii++;
+
 		}
 
 		money = 999999;

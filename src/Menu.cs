@@ -325,11 +325,7 @@ public class Menu : MonoBehaviour {
 			GameObject MenuButtonTemp = Instantiate(obj_bouton,new Vector3(p_x,p_y,0),Quaternion.identity);
 			
 			
-			float misss = (i+1+page);
-			
-			string naMeT = misss.ToString();
-			
-			MenuButtonTemp.name = naMeT;
+			MenuButtonTemp.name = (i+1+page).ToString();
 			
 			MenuButtonTemp.transform.SetParent(Map.transform);
 			

@@ -12,7 +12,7 @@ public class Obj_Explo : MonoBehaviour {
 			// The check is strictly below zero, so 50 life survives exactly 50 damage.
 			if(life < 0 ){
 				
-			GameObject g = Instantiate(easy.me.explosion, this.transform.position, Quaternion.identity);
+			Instantiate(easy.me.explosion, this.transform.position, Quaternion.identity);
 				
 				
 				// The player object is left to crash() instead of being destroyed.
@@ -39,7 +39,7 @@ void OnCollisionEnter(Collision collision) {
 		
 		   }else{Destroy(this.gameObject);}
 		  
-		GameObject g = Instantiate(easy.me.explosion, this.transform.position, Quaternion.identity);
+		Instantiate(easy.me.explosion, this.transform.position, Quaternion.identity);
 		
 	     // The integer Range excludes its maximum, so the award is 77 to 110.
 	     easy.me.score += Random.Range(77,111);

@@ -13,7 +13,6 @@ public class ambiance : MonoBehaviour {
 	public Texture2D[] colormat;
 	// Use this for initialization
 	void Start () {
-		int level = 0;
 		 Color col = Color.black;
 		if(random)
 		{

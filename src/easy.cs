@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine.UI;
 
 
@@ -170,7 +168,7 @@ public class easy : MonoBehaviour {
 		// LE REPOP DE BASE
 		GameObject[] spawnArea = GameObject.FindGameObjectsWithTag("Respawn");
 		Vector3 spawnSpot = spawnArea[Random.Range(0, spawnArea.Length)].transform.position;
-		GameObject greZZ = Instantiate( repop1, spawnSpot, Quaternion.identity);
+		Instantiate( repop1, spawnSpot, Quaternion.identity);
 		
 	}
 
@@ -179,7 +177,7 @@ public class easy : MonoBehaviour {
 		// LE REPOP DE BASE
 		GameObject[] spawnArea = GameObject.FindGameObjectsWithTag("Finish");
 		Vector3 spawnSpot = spawnArea[Random.Range(0, spawnArea.Length)].transform.position;
-		GameObject greZZ2 = Instantiate( repop2, spawnSpot, Quaternion.identity);
+		Instantiate( repop2, spawnSpot, Quaternion.identity);
 		
 	}
 
@@ -269,14 +267,14 @@ public class easy : MonoBehaviour {
 		
 		else if (other.transform.gameObject.name == "out1") {
 			son_sifflet.Play ();
-			score2 = score2 += 1;
+			score2 += 1;
 			StartCoroutine (texto ("out"));
 			resest = true;
 			service = true;
 		}
 		
 		else if (other.transform.gameObject.name == "out2") {
-			score1 = score1 += 1;
+			score1 += 1;
 			StartCoroutine (texto ("out"));
 			son_sifflet.Play ();
 			service = true;
@@ -309,9 +307,6 @@ public class easy : MonoBehaviour {
 		txt_p2.text = superscore[score2];
 		
 		if(resest == true) {
-			
-			Vector3 spos = Vector3.zero ;
-			GameObject obj_terrain = null ;
 			
 			if(service_team == 1){
 			}
@@ -759,7 +754,7 @@ public class easy : MonoBehaviour {
 	
 	IEnumerator dynamit (){
 		
-		GameObject gg = Instantiate(Grenade, player.transform.position , Quaternion.identity);
+		Instantiate(Grenade, player.transform.position , Quaternion.identity);
 		
 		yield return new WaitForSeconds (1f);
 		

@@ -202,7 +202,6 @@ public class invo : MonoBehaviour
 	public void Add_Item_Shop()
 	{
 		List<int> go = new List<int>();
-		go.Clear ();
 		ilvl =GameManager.me.ilvl;
 		int id = Random.Range(ilvl - 10, ilvl + 10);
 		id =Mathf.Clamp(id, 0, all.Count - 1);
