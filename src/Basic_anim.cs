@@ -491,7 +491,7 @@ public class Basic_anim : MonoBehaviour
         if (obj_create_on_hit != null)
         {
 
-            Instantiate(obj_create_on_hit, transform.position + new Vector3(0, 1, 0), Quaternion.identity);
+            Instantiate(obj_create_on_hit, transform.position + Vector3.up, Quaternion.identity);
         }
 
         if (!invu && !dead)

@@ -45,7 +45,7 @@ public class GroupUi : MonoBehaviour {
 		count = cw;
 		for(int i = 0; i < all.Length ; i++){
 			if(all[i].gameObject != this.gameObject){
-			all[i].color = new Color(0f,0f,0f,0f);
+			all[i].color = Color.clear;
 			}
 		}
 

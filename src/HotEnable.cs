@@ -53,12 +53,12 @@ public class HotEnable : MonoBehaviour {
 	
 	public void fade(){
 
-		GetComponent<Image>().DOColor(new Color(0, 0, 0,0),0);
+		GetComponent<Image>().DOColor(Color.clear,0);
 
         DOTween.Init();
 
 		Sequence mySequence = DOTween.Sequence();
-		mySequence.Append(GetComponent<Image>().DOColor(new Color(1, 1, 1,1),Speed));
+		mySequence.Append(GetComponent<Image>().DOColor(Color.white,Speed));
 		mySequence.SetLoops(loop);
 		mySequence.Play();
 	}

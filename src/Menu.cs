@@ -329,7 +329,7 @@ public class Menu : MonoBehaviour {
 			
 			MenuButtonTemp.transform.SetParent(Map.transform);
 			
-			MenuButtonTemp.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+			MenuButtonTemp.GetComponent<RectTransform>().localScale = Vector3.one;
 		}
 	}
 	

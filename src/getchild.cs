@@ -9,7 +9,7 @@ public class getchild : MonoBehaviour {
 	Vector3 origin = transform.position;
 	origin.y--;
 
-	Vector3 dir = new Vector3(0,1,0);
+	Vector3 dir = Vector3.up;
 	if(Physics.Raycast(origin,dir,out hit))//max = the closest point's
 	{
 

@@ -6,11 +6,11 @@ public class sword : MonoBehaviour {
 	public Basic_anim action;
 
 	/// <summary>
-	/// Layer 4 and a trigger collider are set here regardless of the prefab.
+	/// The Water layer and a trigger collider are set here regardless of the prefab.
 	/// </summary>
 	void Start() {
 		action = gameObject.transform.root.GetComponentInChildren<Basic_anim>();
-		gameObject.layer = 4;
+		gameObject.layer = LayerMask.NameToLayer("Water");
 		GetComponent<Collider>().isTrigger = true;
 	}
 
