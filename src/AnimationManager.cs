@@ -239,19 +239,19 @@ public class AnimationManager :MonoBehaviour {
 			onetime = true;
 		}
 		this.state = "Move";
-		Vector3 angle = target.transform.position - transform.position;
-		float item_angle = Vector3.Angle(angle,transform.forward);
-		Vector3 tom = target.transform.position;
-		Vector3 toa = transform.position;
+		Vector3 direction = target.transform.position - transform.position;
+		float angle = Vector3.Angle(direction,transform.forward);
+		Vector3 to = target.transform.position;
+		Vector3 from = transform.position;
 
-		toa.y = 0;
-		float dist = Vector3.Distance (tom, toa);
+		from.y = 0;
+		float dist = Vector3.Distance (to, from);
 		// Under 5° it runs forward, over 90° it runs backward, and in between it strafes toward
 		// the target's side.
-		if (item_angle < 5f) {
+		if (angle < 5f) {
 				this.aninme.Play ("Base Layer.run");
 		} else {
-			if (item_angle > 90f) {
+			if (angle > 90f) {
 				this.aninme.Play ("Base Layer.runback");
 			} else {
 				if (target.transform.position.x > transform.position.x) {
@@ -263,12 +263,12 @@ public class AnimationManager :MonoBehaviour {
 		}
 		// Flattened so the controller moves only horizontally. Within 0.2 units of the target it
 		// stops and goes Idle.
-		angle.y = 0;
-		angle = Vector3.Normalize (angle);
+		direction.y = 0;
+		direction = Vector3.Normalize (direction);
 
 
 			if (dist > 0.2f) {
-				this.car.Move (angle * speed * Time.deltaTime);
+				this.car.Move (direction * speed * Time.deltaTime);
 			} else {
 				animationState = this.Idle;
 			}

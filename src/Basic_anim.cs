@@ -212,19 +212,19 @@ public class Basic_anim : MonoBehaviour
         {
             if (bot)
             {
-                GameObject who = stuff_obj[UnityEngine.Random.Range(0, stuff_obj.Length)];
-                GameObject ss = Instantiate(who, stuffpos.transform.position, who.transform.rotation);
-                ss.transform.parent = stuffpos.transform;
-                ss.transform.localEulerAngles = Vector3.zero;
-                ss.transform.localPosition = Vector3.zero;
+                GameObject prefab = stuff_obj[UnityEngine.Random.Range(0, stuff_obj.Length)];
+                GameObject stuff = Instantiate(prefab, stuffpos.transform.position, prefab.transform.rotation);
+                stuff.transform.parent = stuffpos.transform;
+                stuff.transform.localEulerAngles = Vector3.zero;
+                stuff.transform.localPosition = Vector3.zero;
             }
             else
             {
-                GameObject aa = GameManager.me.weapon[GameManager.me.inweapon].iam;
-                GameObject ss = Instantiate(aa, stuffpos.transform.localPosition, Quaternion.identity);
-                ss.transform.parent = stuffpos.transform;
-                ss.transform.localEulerAngles = Vector3.zero;
-                ss.transform.localPosition = Vector3.zero;
+                GameObject prefab = GameManager.me.weapon[GameManager.me.inweapon].iam;
+                GameObject stuff = Instantiate(prefab, stuffpos.transform.localPosition, Quaternion.identity);
+                stuff.transform.parent = stuffpos.transform;
+                stuff.transform.localEulerAngles = Vector3.zero;
+                stuff.transform.localPosition = Vector3.zero;
             }
         }
         yield return new WaitForSeconds(0.5f);
@@ -236,9 +236,9 @@ public class Basic_anim : MonoBehaviour
     public void evry3s()
     {
         Bounds b = boud.bounds;
-        Vector3 vv = random_pos_in_box(b);
-        vv.y = 0;
-        last_gold = vv;
+        Vector3 pos = random_pos_in_box(b);
+        pos.y = 0;
+        last_gold = pos;
     }
 
     public void Food()
@@ -286,17 +286,17 @@ public class Basic_anim : MonoBehaviour
 
     public GameObject hit_forward()
     {
-        RaycastHit ray;
+        RaycastHit hit;
         int layerMask = 1 << gameObject.layer;
         layerMask = ~layerMask;
         Vector3 start = transform.position;
         start.y += 0.35f;
         
         Debug.DrawLine(start, start + transform.forward * 0.5f,Color.red, 1f);
-        if (Physics.Raycast(start, transform.forward, out ray, 0.5f, layerMask))
+        if (Physics.Raycast(start, transform.forward, out hit, 0.5f, layerMask))
         {
-            surfaceNormal = Vector3.Lerp(surfaceNormal, ray.normal, lerpSpeed * Time.deltaTime);
-            return ray.collider.gameObject;
+            surfaceNormal = Vector3.Lerp(surfaceNormal, hit.normal, lerpSpeed * Time.deltaTime);
+            return hit.collider.gameObject;
         }else
         {
             return null;
@@ -320,51 +320,51 @@ public class Basic_anim : MonoBehaviour
         if (!onetime)
         {
             onetime = true;
-            Anim daa = toutletemps;
-            Debug.Log(("ATK"+daa.ready));
+            Anim anim = toutletemps;
+            Debug.Log(("ATK"+anim.ready));
       
-            if (daa.attackFX != null)
+            if (anim.attackFX != null)
             {
-                Vector3 hh = transform.position;
-                hh.y += 1.25f;
-                hh += transform.forward * 0.75f;
-                GameObject zz = Instantiate(daa.attackFX, hh, transform.rotation);
-                zz.transform.parent = transform;
-                Destroy(zz, 1.5f);
+                Vector3 fxPos = transform.position;
+                fxPos.y += 1.25f;
+                fxPos += transform.forward * 0.75f;
+                GameObject fx = Instantiate(anim.attackFX, fxPos, transform.rotation);
+                fx.transform.parent = transform;
+                Destroy(fx, 1.5f);
             }
 
-            if (daa.soundFX != null)
+            if (anim.soundFX != null)
             {
-                odio.clip = daa.soundFX;
+                odio.clip = anim.soundFX;
                 odio.Play();
                 if (!odio.isPlaying)
                 {
                     Debug.Log("Play Sound");
                 }
             }
-            if (daa.shoot != null)
+            if (anim.shoot != null)
             {
-                Shoot(daa.shoot);
+                Shoot(anim.shoot);
 
             }
 
-            if (daa.Explosion != null)
+            if (anim.Explosion != null)
             {
-                Explosion_obj = daa.Explosion;
+                Explosion_obj = anim.Explosion;
 
             }
-            Energie -= daa.Energie_cost;
-            Dmg_on_dash = daa.Dmg_on_dash;
-            Velo_on_dash = daa.Velo_on_dash;
-            gameObject.BroadcastMessage("ready_to_fight",daa.ready, SendMessageOptions.DontRequireReceiver);
+            Energie -= anim.Energie_cost;
+            Dmg_on_dash = anim.Dmg_on_dash;
+            Velo_on_dash = anim.Velo_on_dash;
+            gameObject.BroadcastMessage("ready_to_fight",anim.ready, SendMessageOptions.DontRequireReceiver);
 
 
-            if (daa.direct != Direction_vector.nothing)
+            if (anim.direct != Direction_vector.nothing)
             {
-                velocity_boost_on_impact = direction_vector(daa.direct) * daa.boost;
+                velocity_boost_on_impact = direction_vector(anim.direct) * anim.boost;
             }
 
-            if (daa.stop_move)
+            if (anim.stop_move)
             {
                 can_move = false;
                 if (nav != null)
@@ -405,9 +405,9 @@ public class Basic_anim : MonoBehaviour
     public void Shoot(GameObject obj)
     {
 
-       GameObject gg = Instantiate(obj, transform.position + shootpos, transform.rotation);
-       Destroy(gg, 1f);
-        gg.GetComponent<Missile>().mono = this;
+       GameObject missile = Instantiate(obj, transform.position + shootpos, transform.rotation);
+       Destroy(missile, 1f);
+        missile.GetComponent<Missile>().mono = this;
     }
 
     public void begin_anim()
@@ -434,16 +434,16 @@ public class Basic_anim : MonoBehaviour
 
         AnimatorStateInfo currentBaseState = meca.GetCurrentAnimatorStateInfo(0);
         float timer = currentBaseState.normalizedTime % 1;
-        Vector3 vvv = transform.position;
+        Vector3 pos = transform.position;
         Debug.Log("currentState.length" + currentBaseState.length);
-        float jj = jump_power * Jump_curve.Evaluate(timer);
-        vvv.y = jump_start + jj;
+        float height = jump_power * Jump_curve.Evaluate(timer);
+        pos.y = jump_start + height;
         if (!OnGroud || timer < 0.3f)
         {
 
             if (timer > 0.05f)
             {
-                transform.position = vvv;
+                transform.position = pos;
             }
             onetime = false;
 
@@ -480,7 +480,7 @@ public class Basic_anim : MonoBehaviour
         select_action(action.make);
         action.combo++;
         combo = 0;
-        int dd = UnityEngine.Random.Range(1, 1);
+        int dmg = UnityEngine.Random.Range(1, 1);
 
 
         velocity_boost_on_impact = (transform.position - action.gameObject.transform.position).normalized * action.Velo_on_dash;
@@ -497,7 +497,7 @@ public class Basic_anim : MonoBehaviour
         if (!invu && !dead)
         {
             invu = true;
-            life -= dd;
+            life -= dmg;
             Energie = Mathf.Clamp(Energie + 10, 0, 100);
             meca.SetInteger("energie", Energie);
             easy.me.score += UnityEngine.Random.Range(100, 200);
@@ -516,12 +516,12 @@ public class Basic_anim : MonoBehaviour
     public void dmg_explo(Basic_anim action)
     {
 
-        float dd = Vector3.Distance(transform.position, action.gameObject.transform.position);
-        dd = Mathf.Clamp((10 - dd), 0, 10);
+        float force = Vector3.Distance(transform.position, action.gameObject.transform.position);
+        force = Mathf.Clamp((10 - force), 0, 10);
 
-        Vector3 vvv = (transform.position - action.gameObject.transform.position).normalized * dd / 2;
-        vvv.y *= dd;
-        velocity_boost_on_impact += vvv;
+        Vector3 push = (transform.position - action.gameObject.transform.position).normalized * force / 2;
+        push.y *= force;
+        velocity_boost_on_impact += push;
         life--;
         easy.me.score += 25;
 
@@ -600,7 +600,7 @@ public class Basic_anim : MonoBehaviour
     {
         if (Target == null) return;
 
-        Vector3 ss = Startpos;
+        Vector3 home = Startpos;
         float dist = Vector3.Distance(transform.position, Target.transform.position);
         if (dist < 2.5f)
         {
@@ -611,18 +611,18 @@ public class Basic_anim : MonoBehaviour
             Startpos = transform.position;
         }
 
-        ss.y = 0;
+        home.y = 0;
 
         bv = 1;
-        float d =5;
-        Vector3 lookdir = transform.InverseTransformPoint(ss);
+        float gain =5;
+        Vector3 lookdir = transform.InverseTransformPoint(home);
 
 
         float angleDif = Mathf.Atan2(lookdir.x, lookdir.z) * Mathf.Rad2Deg;
 
-        float ff = Mathf.Clamp(angleDif *d,-1, 1) * Mathf.Sign(1);
+        float turn = Mathf.Clamp(angleDif *gain,-1, 1) * Mathf.Sign(1);
 
-        bh = ff;
+        bh = turn;
         lookme(Target);
         bta = false;
         btb = false;
@@ -834,12 +834,12 @@ public class Basic_anim : MonoBehaviour
         }
         else
         {
-            float dd = Vector3.Distance(transform.position, Mount.transform.position);
+            float distance = Vector3.Distance(transform.position, Mount.transform.position);
 
             if (ETCInput.GetButtonDown("GoMount"))
             {
 
-                if (dd < 5f)
+                if (distance < 5f)
                 {
                     Go_Mount();
                 }
@@ -985,16 +985,16 @@ public class Basic_anim : MonoBehaviour
         }
     }
 
-    public void lookme(GameObject tt)
+    public void lookme(GameObject target)
     {
-        if (tt != null && !dead)
+        if (target != null && !dead)
         {
-            Vector3 dir = tt.transform.position - transform.position;
+            Vector3 dir = target.transform.position - transform.position;
             dir.y = 0;
             Quaternion rot = Quaternion.LookRotation(dir);
             transform.rotation = Quaternion.Lerp(transform.rotation, rot, Time.deltaTime * 4f);
             Vector3 from = transform.position;
-            Vector3 to = tt.transform.position;
+            Vector3 to = target.transform.position;
             from.y = 0;
             to.y = 0;
             target_distance = Vector3.Distance(from, to);
@@ -1008,9 +1008,9 @@ public class Basic_anim : MonoBehaviour
     public bool check_player(Vector3 pos, Vector3 look)
     {
         bool seen = false;
-        RaycastHit ray;
+        RaycastHit hit;
         int layerMask = 1 << 8;
-        if (Physics.Raycast(pos, look, out ray, 100f, layerMask))
+        if (Physics.Raycast(pos, look, out hit, 100f, layerMask))
         {
             seen = true;
         }
@@ -1147,50 +1147,50 @@ public class Basic_anim : MonoBehaviour
 
     public Vector3 direction_vector(Direction_vector direct)
     {
-        Vector3 zqqs = Vector3.zero;
+        Vector3 dir = Vector3.zero;
         
         
         if(direct == Direction_vector.nothing)
         {
-            zqqs = Vector3.zero;
+            dir = Vector3.zero;
         }else if(direct == Direction_vector.backward)
         {
-            zqqs = -transform.forward;
+            dir = -transform.forward;
         }
         else if (direct == Direction_vector.down)
         {
-            zqqs = -transform.up;
+            dir = -transform.up;
 
         }else if(direct == Direction_vector.forward)
         {
-            zqqs = transform.forward;
+            dir = transform.forward;
         }else if(direct == Direction_vector.hit)
         {
             if (Target != null)
             {
-                zqqs = (Target.transform.position -transform.position).normalized; 
+                dir = (Target.transform.position -transform.position).normalized; 
             }
             else
             {
-                zqqs = transform.forward;
+                dir = transform.forward;
             }
         }else if (direct == Direction_vector.up)
         {
-            zqqs = transform.up;
+            dir = transform.up;
 
         }
         else if (direct == Direction_vector.right)
         {
-            zqqs = transform.right;
+            dir = transform.right;
 
         }
         else if (direct == Direction_vector.left)
         {
-            zqqs = -transform.right;
+            dir = -transform.right;
 
         }
         
-        return zqqs;
+        return dir;
     }
 
 }

@@ -357,60 +357,60 @@ public class GameManager : MonoBehaviour {
 			custom_skin = ES2.LoadList<int>("custom_skin");
 			
 			pow = ES2.Load<int>("pow");
-			long temp2 = ES2.Load<long>("last_time_played");
+			long saved_time = ES2.Load<long>("last_time_played");
 			
 			
-			Debug.Log("Last" + temp2);
+			Debug.Log("Last" + saved_time);
 			
-			last_time_played = DateTime.FromBinary(temp2);
+			last_time_played = DateTime.FromBinary(saved_time);
 			
-			int iii = 0;
+			int i = 0;
 			
 			foreach (var item in this.car) {
 				
-				item.igot = ES2.Load<bool>(  iii.ToString() + "igotcar"  );
-				item.atk = ES2.Load<int>(  iii.ToString() + "atkcar"  );
-				item.def = ES2.Load<int>(  iii.ToString() + "defcar"  );		
-				item.speed = ES2.Load<int>(  iii.ToString() + "speedcar"  );		
-				item.level = ES2.Load<int>(  iii.ToString() + "levelcar"  );
+				item.igot = ES2.Load<bool>(  i.ToString() + "igotcar"  );
+				item.atk = ES2.Load<int>(  i.ToString() + "atkcar"  );
+				item.def = ES2.Load<int>(  i.ToString() + "defcar"  );		
+				item.speed = ES2.Load<int>(  i.ToString() + "speedcar"  );		
+				item.level = ES2.Load<int>(  i.ToString() + "levelcar"  );
 				
-				item.nitro = ES2.Load<int>(  iii.ToString() + "nitrocar"  );	
+				item.nitro = ES2.Load<int>(  i.ToString() + "nitrocar"  );	
 				
-				iii++;
+				i++;
 			}
 			
 			
-			iii = 0;
+			i = 0;
 			
 			foreach (var item in this.perso) {
 				
 				
 				
-				item.igot = ES2.Load<bool>(  iii.ToString() + "igotperso"  );
-				item.atk = ES2.Load<int>(  iii.ToString() + "atkperso"  );
-				item.def = ES2.Load<int>(  iii.ToString() + "defperso"  );		
-				item.speed = ES2.Load<int>(  iii.ToString() + "speedperso"  );		
-				item.level = ES2.Load<int>(  iii.ToString() + "levelperso"  );		
+				item.igot = ES2.Load<bool>(  i.ToString() + "igotperso"  );
+				item.atk = ES2.Load<int>(  i.ToString() + "atkperso"  );
+				item.def = ES2.Load<int>(  i.ToString() + "defperso"  );		
+				item.speed = ES2.Load<int>(  i.ToString() + "speedperso"  );		
+				item.level = ES2.Load<int>(  i.ToString() + "levelperso"  );		
 				
-				item.nitro = ES2.Load<int>(  iii.ToString() + "nitroperso"  );	
+				item.nitro = ES2.Load<int>(  i.ToString() + "nitroperso"  );	
 				
-				iii++;
+				i++;
 			}
 			
-			iii = 0;
+			i = 0;
 			
 			foreach (var item in this.weapon) {
 				
 				
-				item.igot = ES2.Load<bool>(  iii.ToString() + "igotweapon"  );
-				item.atk = ES2.Load<int>(  iii.ToString() + "atkweapon"  );
-				item.def = ES2.Load<int>(  iii.ToString() + "defweapon"  );		
-				item.speed = ES2.Load<int>(  iii.ToString() + "speedweapon"  );
-				item.level = ES2.Load<int>(  iii.ToString() + "levelweapon"  );		
+				item.igot = ES2.Load<bool>(  i.ToString() + "igotweapon"  );
+				item.atk = ES2.Load<int>(  i.ToString() + "atkweapon"  );
+				item.def = ES2.Load<int>(  i.ToString() + "defweapon"  );		
+				item.speed = ES2.Load<int>(  i.ToString() + "speedweapon"  );
+				item.level = ES2.Load<int>(  i.ToString() + "levelweapon"  );		
 				
-				item.nitro = ES2.Load<int>(  iii.ToString() + "nitroweapon"  );	
+				item.nitro = ES2.Load<int>(  i.ToString() + "nitroweapon"  );	
 				
-				iii++;
+				i++;
 			}
 			
 			
@@ -447,54 +447,54 @@ public class GameManager : MonoBehaviour {
 		last_time_played = System.DateTime.Now;
 		ES2.Save(last_time_played.ToBinary(),"last_time_played");
 		
-		int iii = 0;
+		int i = 0;
 		foreach (var item in this.car) {
 			
 			
 			
 			
-			ES2.Save(item.igot,  iii.ToString() + "igotcar");
-			ES2.Save(item.atk,  iii.ToString() + "atkcar");
-			ES2.Save(item.def,  iii.ToString() + "defcar");		
-			ES2.Save(item.speed, iii.ToString() + "speedcar");
-ES2.Save(item.level,  iii.ToString() + "levelcar");		
+			ES2.Save(item.igot,  i.ToString() + "igotcar");
+			ES2.Save(item.atk,  i.ToString() + "atkcar");
+			ES2.Save(item.def,  i.ToString() + "defcar");		
+			ES2.Save(item.speed, i.ToString() + "speedcar");
+ES2.Save(item.level,  i.ToString() + "levelcar");		
 			
-			ES2.Save(item.nitro, iii.ToString() + "nitrocar");			
+			ES2.Save(item.nitro, i.ToString() + "nitrocar");			
 			
-			iii++;
+			i++;
 		}
 		
-		iii = 0;
+		i = 0;
 		foreach (var item in this.weapon) {
 			
-			ES2.Save(item.igot,  iii.ToString() + "igotweapon");
-			ES2.Save(item.atk,  iii.ToString() + "atkweapon");
-			ES2.Save(item.def,  iii.ToString() + "defweapon");		
+			ES2.Save(item.igot,  i.ToString() + "igotweapon");
+			ES2.Save(item.atk,  i.ToString() + "atkweapon");
+			ES2.Save(item.def,  i.ToString() + "defweapon");		
 			
-			ES2.Save(item.speed,  iii.ToString() + "speedweapon");		
-			ES2.Save(item.level,  iii.ToString() + "levelweapon");		
-			ES2.Save(item.nitro, iii.ToString() + "nitroweapon");	
+			ES2.Save(item.speed,  i.ToString() + "speedweapon");		
+			ES2.Save(item.level,  i.ToString() + "levelweapon");		
+			ES2.Save(item.nitro, i.ToString() + "nitroweapon");	
 			
-			iii++;
+			i++;
 		}
-		iii = 0;
+		i = 0;
 		foreach (var item in this.perso) {
 			
 			
 			
-			ES2.Save(item.igot, iii.ToString() + "igotperso");
+			ES2.Save(item.igot, i.ToString() + "igotperso");
 			
 			
-			ES2.Save(item.igot,  iii.ToString() + "igotperso");
-			ES2.Save(item.atk,  iii.ToString() + "atkperso");
-			ES2.Save(item.def,  iii.ToString() + "defperso");		
-			ES2.Save(item.speed,  iii.ToString() + "speedperso");
+			ES2.Save(item.igot,  i.ToString() + "igotperso");
+			ES2.Save(item.atk,  i.ToString() + "atkperso");
+			ES2.Save(item.def,  i.ToString() + "defperso");		
+			ES2.Save(item.speed,  i.ToString() + "speedperso");
 			
-			ES2.Save(item.level,  iii.ToString() + "levelperso");
+			ES2.Save(item.level,  i.ToString() + "levelperso");
 			
-			ES2.Save(item.nitro, iii.ToString() + "nitroperso");	
+			ES2.Save(item.nitro, i.ToString() + "nitroperso");	
 			
-			iii++;
+			i++;
 		}
 		
 		ES2.Save(ilvl,"ilvl");

@@ -55,22 +55,22 @@ public class Generation : MonoBehaviour {
                 temp_item.id = Count;
                 
                 // The integer range excludes 100, so only 91..99 pass, a 9% chance per stat.
-                bool bo = Random.Range(0, 100) > 90;
-                if (bo)
+                bool lucky = Random.Range(0, 100) > 90;
+                if (lucky)
                 {
                     // (int)(j + 0.3f) equals j. For example, atk 20 with j 2 gives 20 + 6 + 2 =
                     // 28.
                     temp_item.atk += ((int)(temp_item.atk * 0.3f) + (int)(j + 0.3f));
 
                 }
-                bo = Random.Range(0, 100) > 90;
-                if (bo)
+                lucky = Random.Range(0, 100) > 90;
+                if (lucky)
                 {
                     temp_item.def += ((int)(temp_item.def * 0.3f) + (int)(j + 0.3f));
 
                 }
-                bo = Random.Range(0, 100) > 90;
-                if (bo)
+                lucky = Random.Range(0, 100) > 90;
+                if (lucky)
                 {
                     temp_item.mtk += ((int)(temp_item.mtk * 0.3f) + (int)(j + 0.3f));
                 }
@@ -78,15 +78,14 @@ public class Generation : MonoBehaviour {
                 temp_item.rare = lvl[j];
 
  
-                // This local hides the field of the same name. The value is 42..56, since the
-                // upper bound is excluded.
-                int mutltiplication = Random.Range(42,57);
+                // The value is 42..56, since the upper bound is excluded.
+                int multiplier = Random.Range(42,57);
 
 
                 // The price uses base stats before the rare bonus. Example: 15 agi total, Count
                 // 10, multiplier 50, j 2 gives 25 * 50 + 2 = 1252.
-                temp_item.cost = ((base_agi + bonus_agi) + (int)(Count + 0.3f)) * mutltiplication + (int)(j+0.6f);
-                temp_item.sell = (int)(((base_agi + bonus_agi) + (int)(((i + 1) / 2) * 0.3f)) * mutltiplication * 0.9f);
+                temp_item.cost = ((base_agi + bonus_agi) + (int)(Count + 0.3f)) * multiplier + (int)(j+0.6f);
+                temp_item.sell = (int)(((base_agi + bonus_agi) + (int)(((i + 1) / 2) * 0.3f)) * multiplier * 0.9f);
                 temp_item.icon = spr[i];
                 string thisname = namegen[j].GetNextRandomName();
                 temp_item.name = thisname;

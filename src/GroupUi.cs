@@ -26,14 +26,14 @@ public class GroupUi : MonoBehaviour {
 		// GetComponentsInChildren also returns this object's own Image. It is taken out so that
 		// only child icons are counted.
 		if(this.gameObject.GetComponent<Image>() != null){
-		var xt = all.ToList();
-				xt.Remove(this.gameObject.GetComponent<Image>());
-			all = xt.ToArray();	
+		var others = all.ToList();
+				others.Remove(this.gameObject.GetComponent<Image>());
+			all = others.ToArray();	
 		}
 	}
 	
 	
-	public void change (int cw)
+	public void change (int number)
 	{
 		// change can run before Start. The refill leaves out the own Image, as Start does.
 		if(all.Length == 0){
@@ -42,7 +42,7 @@ public class GroupUi : MonoBehaviour {
 		
 		}
 
-		count = cw;
+		count = number;
 		for(int i = 0; i < all.Length ; i++){
 			if(all[i].gameObject != this.gameObject){
 			all[i].color = Color.clear;
@@ -55,7 +55,7 @@ public class GroupUi : MonoBehaviour {
 			if(all[i].gameObject != this.gameObject){
 				all[i].color  = Color.white;}
 		}
-		last = cw;
+		last = number;
 	}
 	
 	// Update is called once per frame

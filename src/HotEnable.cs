@@ -65,12 +65,12 @@ public class HotEnable : MonoBehaviour {
 	
 	public void rotation(){
 
-		Vector3 origin = new Vector3(0,360,0);
+		Vector3 turn = new Vector3(0,360,0);
 
 		DOTween.Init();
 		
 		Sequence mySequence = DOTween.Sequence();
-		mySequence.Append(transform.DORotate(origin,3,RotateMode.LocalAxisAdd));
+		mySequence.Append(transform.DORotate(turn,3,RotateMode.LocalAxisAdd));
 		mySequence.SetLoops(loop);
 		mySequence.Play();
 	}

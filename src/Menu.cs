@@ -315,21 +315,21 @@ public class Menu : MonoBehaviour {
 	
 	void createGridMenu(float largeurBT,float hauteurBT,float nbCol,float nbBt,float bx,float by,float page){
 		
-		int scoll = int.Parse(nbCol.ToString());
+		int columns = int.Parse(nbCol.ToString());
 		
 		for (int i = 0; i < nbBt; i++){
 
-			float p_x = bx + largeurBT *(i % scoll);
-			float p_y = by - hauteurBT * Mathf.RoundToInt(i / scoll);
+			float p_x = bx + largeurBT *(i % columns);
+			float p_y = by - hauteurBT * Mathf.RoundToInt(i / columns);
 			
-			GameObject MenuButtonTemp = Instantiate(obj_bouton,new Vector3(p_x,p_y,0),Quaternion.identity);
+			GameObject button = Instantiate(obj_bouton,new Vector3(p_x,p_y,0),Quaternion.identity);
 			
 			
-			MenuButtonTemp.name = (i+1+page).ToString();
+			button.name = (i+1+page).ToString();
 			
-			MenuButtonTemp.transform.SetParent(Map.transform);
+			button.transform.SetParent(Map.transform);
 			
-			MenuButtonTemp.GetComponent<RectTransform>().localScale = Vector3.one;
+			button.GetComponent<RectTransform>().localScale = Vector3.one;
 		}
 	}
 	

@@ -57,10 +57,10 @@ public class Promo : MonoBehaviour, IPointerDownHandler
         if (www.error == null)
 		{
 
-            var ts = www.text ;
+            var reply = www.text ;
             string[] delimiters = {"###"} ;
 
-            ArrayList arr = new ArrayList(ts.Split(delimiters, System.StringSplitOptions.None));
+            ArrayList arr = new ArrayList(reply.Split(delimiters, System.StringSplitOptions.None));
 
             if (arr.Count > 4)
             {

@@ -192,8 +192,8 @@ public class Use : MonoBehaviour, IPointerUpHandler, IDragHandler, IEventSystemH
 		}
 
 		if (Insta != null) {
-			GameObject a = Instantiate(Insta, transform.position, Quaternion.identity);
-			Destroy(a, 5f);
+			GameObject copy = Instantiate(Insta, transform.position, Quaternion.identity);
+			Destroy(copy, 5f);
 		}
 
 		if (Insta_forever != null) {
@@ -212,14 +212,14 @@ public class Use : MonoBehaviour, IPointerUpHandler, IDragHandler, IEventSystemH
 		// 1. For example, (10, 20) with combo 3 gives 30 to 57. Combo is read before it is changed
 		// below.
 		if (addscore != Vector2.zero) {
-			int c = easy.me.combo;
-			int d = (int)Random.Range(addscore.x, addscore.y);
+			int multiplier = easy.me.combo;
+			int points = (int)Random.Range(addscore.x, addscore.y);
 
 			if (easy.me.combo == 0) {
-				c = 1;
+				multiplier = 1;
 			}
 
-			easy.me.score += d * c;
+			easy.me.score += points * multiplier;
 		}
 
 		if (GameManager.me.perso[GameManager.me.inperso] != null) {
@@ -294,9 +294,9 @@ public class Use : MonoBehaviour, IPointerUpHandler, IDragHandler, IEventSystemH
 		}
 
 		if (Obj_Set_Active.Length != 0) {
-			foreach (GameObject e in Obj_Set_Active) {
+			foreach (GameObject obj in Obj_Set_Active) {
 				// Flips each object's state rather than forcing it on.
-				e.SetActive(!e.activeSelf);
+				obj.SetActive(!obj.activeSelf);
 			}
 		}
 

@@ -52,13 +52,13 @@ public class Weapon : MonoBehaviour
 
 			nextFire = Time.time + fireRate;
 
-			GameObject lol = Instantiate(missile, shoot_pos.transform.position, shoot_pos.transform.rotation);
-			lol.tag = gameObject.tag;
+			GameObject shot = Instantiate(missile, shoot_pos.transform.position, shoot_pos.transform.rotation);
+			shot.tag = gameObject.tag;
 			
-			lol.GetComponent<Missile>().speed = speed;
-			lol.GetComponent<Missile>().atk = atk;
-			lol.GetComponent<Missile>().obj = gameObject;
-			lol.GetComponent<Missile>().homming = homming;
+			shot.GetComponent<Missile>().speed = speed;
+			shot.GetComponent<Missile>().atk = atk;
+			shot.GetComponent<Missile>().obj = gameObject;
+			shot.GetComponent<Missile>().homming = homming;
 			
 			if(sound.Length != 0)
 			{
@@ -72,7 +72,7 @@ public class Weapon : MonoBehaviour
 				obj_effect.SetActive(true);
 				StartCoroutine("next_frame");
 			}
-			Destroy(lol, 5.0f);		
+			Destroy(shot, 5.0f);		
 
 		}
 	}

@@ -257,7 +257,7 @@ public class easy : MonoBehaviour {
 
 		
 		
-		 bool resest = false ;
+		 bool reset = false ;
 		
 		if (other.transform.gameObject.name == "terrain1") {
 		}
@@ -269,7 +269,7 @@ public class easy : MonoBehaviour {
 			son_sifflet.Play ();
 			score2 += 1;
 			StartCoroutine (texto ("out"));
-			resest = true;
+			reset = true;
 			service = true;
 		}
 		
@@ -278,7 +278,7 @@ public class easy : MonoBehaviour {
 			StartCoroutine (texto ("out"));
 			son_sifflet.Play ();
 			service = true;
-			resest = true;
+			reset = true;
 		}
 		
 		else if (other.transform.gameObject.name == "souslefillet") {
@@ -293,7 +293,7 @@ public class easy : MonoBehaviour {
 		
 		if (score1 == 4 || score2 == 4  ) {
 			
-			resest = false ;
+			reset = false ;
 			
 			end = true ;
 
@@ -306,7 +306,7 @@ public class easy : MonoBehaviour {
 		txt_p1.text = superscore[score1];
 		txt_p2.text = superscore[score2];
 		
-		if(resest == true) {
+		if(reset == true) {
 			
 			if(service_team == 1){
 			}
@@ -327,8 +327,8 @@ public class easy : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator texto(string tt){
-		info = tt;
+	IEnumerator texto(string text){
+		info = text;
 		yield return new WaitForSeconds (0.5f);
 		info = "" ;
 	}
@@ -353,9 +353,9 @@ public class easy : MonoBehaviour {
 	
 	public void Create_car(){
 		GameObject spawnArea = start_pos[0];
-		GameObject persox = Instantiate( GameManager.me.car[GameManager.me.incar].iam, spawnArea.transform.position, spawnArea.transform.rotation);
-		iam = persox;
-		persox.name = "Car";
+		GameObject newCar = Instantiate( GameManager.me.car[GameManager.me.incar].iam, spawnArea.transform.position, spawnArea.transform.rotation);
+		iam = newCar;
+		newCar.name = "Car";
 		objend.transform.position = bonus[Random.Range( 0, bonus.Length)].transform.position ;
 	}
 	
@@ -363,13 +363,13 @@ public class easy : MonoBehaviour {
 	public void Create_Perso(int iam){
 		
 		GameObject spawnArea = start_pos[GameManager.me.inlevel%start_pos.Length];
-		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inperso].iam, spawnArea.transform.position , spawnArea.transform.rotation);
-		obj_persox.GetComponent<Basic_anim>().iam = iam ;
-		this.iam = obj_persox ;
-		player = obj_persox ;
-		scriptplayer = obj_persox.GetComponent<Basic_anim>();
+		GameObject obj_perso = Instantiate( GameManager.me.perso[GameManager.me.inperso].iam, spawnArea.transform.position , spawnArea.transform.rotation);
+		obj_perso.GetComponent<Basic_anim>().iam = iam ;
+		this.iam = obj_perso ;
+		player = obj_perso ;
+		scriptplayer = obj_perso.GetComponent<Basic_anim>();
 		
-		obj_persox.name = "Perso";
+		obj_perso.name = "Perso";
 		
 		
 		
@@ -381,11 +381,11 @@ public class easy : MonoBehaviour {
 		
 		start_pos = GameObject.FindGameObjectsWithTag ("Finish");
 		GameObject spawnArea = start_pos[0];
-		GameObject obj_persox = Instantiate( GameManager.me.perso[GameManager.me.inlevel%GameManager.me.perso.Count].iam, spawnArea.transform.position, spawnArea.transform.rotation);
-		obj_persox.name = "Boss";
-		boss = obj_persox;
-		scriptboss = obj_persox.GetComponent<Basic_anim> ();
-		obj_persox.GetComponent<Basic_anim>().bot = true ;
+		GameObject obj_perso = Instantiate( GameManager.me.perso[GameManager.me.inlevel%GameManager.me.perso.Count].iam, spawnArea.transform.position, spawnArea.transform.rotation);
+		obj_perso.name = "Boss";
+		boss = obj_perso;
+		scriptboss = obj_perso.GetComponent<Basic_anim> ();
+		obj_perso.GetComponent<Basic_anim>().bot = true ;
 	}
 	
 	
@@ -916,19 +916,19 @@ public class easy : MonoBehaviour {
 	}
 	
 	public GameObject proche(List<GameObject> arrayPlayers , Vector3 pos ){
-		GameObject closest_shield = null;
+		GameObject closest = null;
 		float distance = 1000f ;
-		foreach (GameObject idx in arrayPlayers )
+		foreach (GameObject other in arrayPlayers )
 		{
-			float cur_distance = Vector3.Distance(idx.transform.position, pos );
+			float cur_distance = Vector3.Distance(other.transform.position, pos );
 			if ( cur_distance < distance )
 			{
 				distance = cur_distance ;
-				closest_shield = idx ;
+				closest = other ;
 				
 			}
 		}
-		return closest_shield ;
+		return closest ;
 	}
 	
 	

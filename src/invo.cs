@@ -123,9 +123,9 @@ public class invo : MonoBehaviour
 			StartCoroutine("Create_Loot" , id);
 			// igot is the bag itself once TryOpen has made the cards; before that TryOpen makes this one.
 			if (Loot_Direct==true && igot == GameManager.me.item_bag) {
-				List<int> go = new List<int>();
-				go.Add(id);
-				Create_card (go,zone_hand.transform );
+				List<int> ids = new List<int>();
+				ids.Add(id);
+				Create_card (ids,zone_hand.transform );
 			}
 
 	}
@@ -144,22 +144,22 @@ public class invo : MonoBehaviour
 		
 		GameManager.me.item_bag.Add(iam);
 		if (Loot_Direct==true && igot == GameManager.me.item_bag) {
-			List<int> go = new List<int>();
-			go.Add(iam);
-			Create_card (go,zone_hand.transform );
+			List<int> ids = new List<int>();
+			ids.Add(iam);
+			Create_card (ids,zone_hand.transform );
 		}
 		
 	}
 	/// <summary>
-	/// Shows a picture-only card for 1.5 s, then destroys it. The parameter hides the static me.
+	/// Shows a picture-only card for 1.5 s, then destroys it.
 	/// </summary>
-	public IEnumerator Create_Loot(int me)
+	public IEnumerator Create_Loot(int id)
 	{
-		Debug.Log ("Create Loot "+me );
+		Debug.Log ("Create Loot "+id );
 		Panel_loot.SetActive(true );
 		GameObject carte_temp = Instantiate(carte, transform.position, Quaternion.identity);
 		carte_temp.transform.SetParent(Panel_loot.transform);
-		GameObject obj_temp = Instantiate(all [me], transform.position, Quaternion.identity);
+		GameObject obj_temp = Instantiate(all [id], transform.position, Quaternion.identity);
 		obj_temp.transform.SetParent(carte_temp.transform);
 		carte_temp.GetComponent<Item>().loot = obj_temp.GetComponent<Loot>(); 
 		carte_temp.GetComponent<Item>().only_img = true;
@@ -182,7 +182,7 @@ public class invo : MonoBehaviour
 		}
 		// Pending fakeloot drops are handed out first, then set to 0 so they are not given again
 		// on the next open.
-		for(int I=0;I<GameManager.me.fakeloot;I++)
+		for(int i=0;i<GameManager.me.fakeloot;i++)
 		{
 			drop_loot();
 		}
@@ -201,18 +201,18 @@ public class invo : MonoBehaviour
 	}
 	public void Add_Item_Shop()
 	{
-		List<int> go = new List<int>();
+		List<int> ids = new List<int>();
 		ilvl =GameManager.me.ilvl;
 		int id = Random.Range(ilvl - 10, ilvl + 10);
 		id =Mathf.Clamp(id, 0, all.Count - 1);
-		go.Add(id);
+		ids.Add(id);
 		id = Random.Range(ilvl - 10, ilvl + 10);
 		id =Mathf.Clamp(id, 0, all.Count - 1);
-		go.Add(id);
+		ids.Add(id);
 		id = Random.Range(ilvl - 10, ilvl + 10);
 		id =Mathf.Clamp(id, 0, all.Count - 1);
-		go.Add(id);
-		Create_card (go,pshop.transform );
+		ids.Add(id);
+		Create_card (ids,pshop.transform );
 		Canvas.ForceUpdateCanvases(); //refrech
 	}
 	/// <summary>
@@ -302,17 +302,17 @@ public class invo : MonoBehaviour
 	/// Every id must be a valid index into all, and where must hold a DropZone. Lastcraft ends up
 	/// as the last card made. A card for id 12 with a prefab named Sword is named "12Sword".
 	/// </summary>
-	public void Create_card(List<int> go,Transform where)
+	public void Create_card(List<int> ids,Transform where)
 	{
-		for (int i = 0; i < go.Count ; ++i) {
-			Debug.Log("Create_card"+go[i]);
+		for (int i = 0; i < ids.Count ; ++i) {
+			Debug.Log("Create_card"+ids[i]);
 			GameObject carte_temp = Instantiate (carte, transform.position, Quaternion.identity);
 			carte_temp.transform.SetParent (where);
-			GameObject obj_temp = Instantiate (all [go[i]], transform.position, Quaternion.identity);
+			GameObject obj_temp = Instantiate (all [ids[i]], transform.position, Quaternion.identity);
 			obj_temp.transform.SetParent (carte_temp.transform);
 			carte_temp.GetComponent<Item> ().loot = obj_temp.GetComponent<Loot> ();
 			Lastcraft = carte_temp;
-			carte_temp.name = go[i].ToString () + all[go[i]].name;
+			carte_temp.name = ids[i].ToString () + all[ids[i]].name;
 			carte_temp.SetActive (true);
 			carte_temp.GetComponent<Item>().result_craft = where.GetComponent<DropZone>().result_craft;
 		}
@@ -420,7 +420,7 @@ public class invo : MonoBehaviour
 		if (crafted == null )
 		{
 			son_craft.Play();
-			List<int> go2 = new List<int>();
+			List<int> ids = new List<int>();
 			int top;
 				// The result is the midpoint of the ids plus 2. Ids 10 and 15 give 12.5, cut to
 				// 12, then 14. With all.Count 20 and ids 18 and 19 it clamps to 19, which can
@@ -431,9 +431,9 @@ public class invo : MonoBehaviour
 				top+=2;
 				top = Mathf.Clamp(top,0,all.Count - 1);
 				if (top == id1 || top == id2) top = Mathf.Clamp(top+1,0,all.Count - 1);
-				go2.Add(top);
+				ids.Add(top);
 				Info("Craft "+all[top].GetComponent<Loot>().name );
-				Create_card (go2,result.transform);
+				Create_card (ids,result.transform);
 				crafted = Lastcraft;
 		}
 	}

@@ -6,10 +6,10 @@ public class ondistance : MonoBehaviour {
 	}
 
 	void Update() {
-		float a = Vector3.Distance(transform.position, easy.me.player.transform.position);
+		float distance = Vector3.Distance(transform.position, easy.me.player.transform.position);
 
 		// Beyond 25 units from the player, it removes itself and asks for a replacement.
-		if (a > 25f) {
+		if (distance > 25f) {
 			Debug.Log("We Lost Lionne");
 			Destroy(gameObject);
 			easy.me.repopother();

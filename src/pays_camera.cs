@@ -70,9 +70,9 @@ public class pays_camera : MonoBehaviour {
 		{
 			me =lvl[select].transform ;//chaque pays
 			selection =lvl[select].parent.GetComponent<Pays>() ;//obj pays
-			Vector3 que = lvl[select].transform.localPosition;//position du petit
-			que += lvl[select].transform.up*Distance;//décallage up
-			transform.position = que;//position camera
+			Vector3 pos = lvl[select].transform.localPosition;//position du petit
+			pos += lvl[select].transform.up*Distance;//décallage up
+			transform.position = pos;//position camera
 			
 			txt_city.text = me.name;//récup le nom
 			txt_pays.text = selection.name;//récup le nom

@@ -44,10 +44,10 @@ public class pechecanard : MonoBehaviour {
 	}
 
 	public void ready() {
-		GameObject a = obj[Random.Range(0, obj.Length)];
-		GameObject b = pos[Random.Range(0, pos.Length)];
+		GameObject prefab = obj[Random.Range(0, obj.Length)];
+		GameObject spot = pos[Random.Range(0, pos.Length)];
 
-		ob = Instantiate(a, b.transform.position, b.transform.rotation);
+		ob = Instantiate(prefab, spot.transform.position, spot.transform.rotation);
 
 		if (auto_destroy) {
 			Destroy(ob, 3f);

@@ -14,7 +14,7 @@ public class sfx : MonoBehaviour {
 	/// Each spawned copy is removed after 3 seconds.
 	/// </summary>
 	public void sf() {
-		GameObject a = Instantiate(obj, transform.position, Quaternion.identity);
-		Destroy(a, 3f);
+		GameObject copy = Instantiate(obj, transform.position, Quaternion.identity);
+		Destroy(copy, 3f);
 	}
 }

@@ -32,8 +32,8 @@ public class sword : MonoBehaviour {
 			gameObject.transform.root.BroadcastMessage("ready_to_fight", false);
 			other.transform.root.gameObject.SendMessage("hithere", other, SendMessageOptions.DontRequireReceiver);
 
-			GameObject a = Instantiate(easy.me.explosion, other.contacts[0].point, Quaternion.identity);
-			Destroy(a, 3f);
+			GameObject fx = Instantiate(easy.me.explosion, other.contacts[0].point, Quaternion.identity);
+			Destroy(fx, 3f);
 
 			Debug.Log("OnTriggerStay SWORD");
 		}

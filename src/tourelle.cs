@@ -21,9 +21,9 @@ public class tourelle : MonoBehaviour {
 			lookme(Target);
 		}
 
-		float a = Vector3.Distance(transform.position, easy.me.player.transform.position);
+		float distance = Vector3.Distance(transform.position, easy.me.player.transform.position);
 
-		if (a > 25f) {
+		if (distance > 25f) {
 			Destroy(gameObject);
 			easy.me.repop();
 		}
@@ -90,22 +90,22 @@ public class tourelle : MonoBehaviour {
 		}
 	}
 
-	public void lookme(GameObject tt) {
-		if (tt != null && !dead) {
-			Vector3 a = tt.transform.position - transform.position;
+	public void lookme(GameObject target) {
+		if (target != null && !dead) {
+			Vector3 dir = target.transform.position - transform.position;
 			// Ignoring height makes the turret only yaw. The deltaTime*4 lerp eases the turn, and
 			// target_distance is horizontal.
-			a.y = 0f;
+			dir.y = 0f;
 
-			Quaternion b = Quaternion.LookRotation(a);
-			transform.rotation = Quaternion.Lerp(transform.rotation, b, Time.deltaTime * 4f);
+			Quaternion rot = Quaternion.LookRotation(dir);
+			transform.rotation = Quaternion.Lerp(transform.rotation, rot, Time.deltaTime * 4f);
 
-			Vector3 c = transform.position;
-			Vector3 d = tt.transform.position;
-			c.y = 0f;
-			d.y = 0f;
+			Vector3 from = transform.position;
+			Vector3 to = target.transform.position;
+			from.y = 0f;
+			to.y = 0f;
 
-			target_distance = Vector3.Distance(c, d);
+			target_distance = Vector3.Distance(from, to);
 		}
 	}
 }
