@@ -48,7 +48,7 @@ public class BallTests : World
 	}
 
 	[Fact]
-	public void J31_balls_out_score_reset_the_players_and_the_4th_point_ends_the_match()
+	public void balls_out_score_reset_the_players_and_the_4th_point_ends_the_match()
 	{
 		Match();
 		Land(out2);

@@ -5,7 +5,7 @@ using Xunit;
 public class BootTests : World
 {
 	[Fact]
-	public void J1_the_first_scene_makes_one_GameManager_that_survives_scene_loads()
+	public void the_first_scene_makes_one_GameManager_that_survives_scene_loads()
 	{
 		Host.AddResource("GameManager", Scenes.GameManagerPrefab());
 		Host.AddScene("Menu", () => new GameObject("check").AddComponent<CheckGameManager>());
@@ -24,7 +24,7 @@ public class BootTests : World
 	}
 
 	[Fact]
-	public void J1_pow_grows_by_the_hours_since_the_last_game_and_stays_within_12()
+	public void pow_grows_by_the_hours_since_the_last_game_and_stays_within_12()
 	{
 		var prefab = Scenes.GameManagerPrefab();
 		var gm = prefab.GetComponent<GameManager>();

@@ -28,7 +28,7 @@ public class CarTests : World
 	}
 
 	[Fact]
-	public void J30_ChangeCam_swaps_to_the_car_and_back_the_car_camera_trails_it()
+	public void ChangeCam_swaps_to_the_car_and_back_the_car_camera_trails_it()
 	{
 		var e = CarLevel();
 		Host.Seconds(0.3f);
@@ -57,7 +57,7 @@ public class CarTests : World
 	}
 
 	[Fact]
-	public void J30_the_players_car_takes_bonus_and_explodes_into_a_crash_a_barrel_pays()
+	public void the_players_car_takes_bonus_and_explodes_into_a_crash_a_barrel_pays()
 	{
 		var e = CarLevel();
 		Host.Seconds(0.3f);

@@ -4,7 +4,7 @@ using Xunit;
 public class EffectsTests : World
 {
 	[Fact]
-	public void J36_sfx_copies_for_3s_txtdmg_shows_damage_or_miss_facing_the_camera_for_1_5s()
+	public void sfx_copies_for_3s_txtdmg_shows_damage_or_miss_facing_the_camera_for_1_5s()
 	{
 		var gm = Scenes.Boot();
 		gm.atk = 100;
@@ -34,7 +34,7 @@ public class EffectsTests : World
 	}
 
 	[Fact]
-	public void J36_the_ball_button_plays_the_state_getchild_parents_to_what_is_above()
+	public void the_ball_button_plays_the_state_getchild_parents_to_what_is_above()
 	{
 		var above = new GameObject("above", typeof(BoxCollider));
 		above.transform.position = new Vector3(0, 2, 0);
@@ -54,7 +54,7 @@ public class EffectsTests : World
 	}
 
 	[Fact]
-	public void J36_UniqueGameLogic_creates_destroys_reparents_and_scales()
+	public void UniqueGameLogic_creates_destroys_reparents_and_scales()
 	{
 		GameObject scene = null;
 		Host.Build(() =>

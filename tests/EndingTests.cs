@@ -4,7 +4,7 @@ using Xunit;
 public class EndingTests : World
 {
 	[Fact]
-	public void J35_the_end_sequence_pays_scores_and_saves_then_Retry_or_change_scene_load()
+	public void the_end_sequence_pays_scores_and_saves_then_Retry_or_change_scene_load()
 	{
 		var e = Level.Make();
 		var gm = GameManager.me;

@@ -29,7 +29,7 @@ static class Arena
 public class FighterJumpTests : World
 {
 	[Fact]
-	public void J27_a_state_whose_update_action_is_Jump_lifts_the_fighter_along_Jump_curve()
+	public void a_state_whose_update_action_is_Jump_lifts_the_fighter_along_Jump_curve()
 	{
 		Basic_anim f = null;
 		Host.Build(() => { Arena.Level(); f = Arena.Fighter(Vector3.zero); });

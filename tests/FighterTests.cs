@@ -5,7 +5,7 @@ using Object = UnityEngine.Object;
 public class FighterTests : World
 {
 	[Fact]
-	public void J27_a_hit_fighter_dies_past_zero_a_bot_pays_and_is_replaced_a_player_ends()
+	public void a_hit_fighter_dies_past_zero_a_bot_pays_and_is_replaced_a_player_ends()
 	{
 		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });
 		Host.Seconds(0.3f);
@@ -39,7 +39,7 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_pushed_fighter_without_strafe_comes_to_rest_and_a_hit_on_the_last_game_life_ends()
+	public void a_pushed_fighter_without_strafe_comes_to_rest_and_a_hit_on_the_last_game_life_ends()
 	{
 		var bot = Level.Fighter("bot", true);
 		bot.AddComponent<CharacterController>();
@@ -61,7 +61,7 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_bot_with_no_one_to_target_runs_its_frames()
+	public void a_bot_with_no_one_to_target_runs_its_frames()
 	{
 		Level.Make(l => { l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });
 		Host.Seconds(0.3f);
@@ -69,7 +69,7 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_state_calling_letmount_mounts_the_car_near_on_GoMount_and_dismounts_on_the_next_press()
+	public void a_state_calling_letmount_mounts_the_car_near_on_GoMount_and_dismounts_on_the_next_press()
 	{
 		ETCButton bt = null;
 		var e = Level.Make(l => { l.create_player = true; l.car = new GameObject("mount"); bt = new GameObject("GoMount").AddComponent<ETCButton>(); });
@@ -94,7 +94,7 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_fighter_landing_away_from_the_origin_explodes_on_those_around()
+	public void a_fighter_landing_away_from_the_origin_explodes_on_those_around()
 	{
 		var e = Level.Make(l => { l.create_player = true; l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 1; });
 		var ground = new GameObject("ground", typeof(BoxCollider));
@@ -120,7 +120,7 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_bot_follows_and_attacks_its_target_and_the_player_runs_to_the_touch()
+	public void a_bot_follows_and_attacks_its_target_and_the_player_runs_to_the_touch()
 	{
 		var bot = Level.Fighter("bot", true);
 		bot.AddComponent<NavMeshAgent>();
@@ -146,7 +146,7 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J27_a_state_with_start_runs_its_action_and_Food_drains_energy()
+	public void a_state_with_start_runs_its_action_and_Food_drains_energy()
 	{
 		var e = Level.Make(l => l.create_player = true);
 		Host.Seconds(0.3f);
@@ -175,7 +175,7 @@ public class FighterTests : World
 	}
 
 	[Fact]
-	public void J29_the_turret_shoots_a_Player_in_its_trigger_dies_repops_and_goes_when_far()
+	public void the_turret_shoots_a_Player_in_its_trigger_dies_repops_and_goes_when_far()
 	{
 		var tp = Host.Prefab("tur", typeof(SphereCollider), typeof(Animator), typeof(Use), typeof(tourelle));
 		var t = tp.GetComponent<tourelle>();

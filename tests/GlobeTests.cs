@@ -14,7 +14,7 @@ public class GlobeTests : World
 	}
 
 	[Fact]
-	public void J10_the_globe_cycles_through_the_cities_and_starts_the_picked_level()
+	public void the_globe_cycles_through_the_cities_and_starts_the_picked_level()
 	{
 		var gm = Scenes.Boot();
 		gm.lvl[1] = 300;

@@ -22,7 +22,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void J11_the_hud_shows_its_values_and_hides_at_the_end()
+	public void the_hud_shows_its_values_and_hides_at_the_end()
 	{
 		var gm = Scenes.Boot();
 		(gm.money, gm.ilvl, gm.life, gm.car[0].atk, gm.perso[0].name, gm.perso[0].level) = (1234, 7, 2, 4, "Bob", 3);
@@ -90,7 +90,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void J12_objects_materials_sky_and_fog_follow_the_level()
+	public void objects_materials_sky_and_fog_follow_the_level()
 	{
 		var gm = Scenes.Boot();
 		(gm.inlevel, gm.pow) = (4, 0);
@@ -140,7 +140,7 @@ public class HudTests : World
 	}
 
 	[Fact]
-	public void J15_each_HotEnable_mode_tweens_its_object_after_its_delay()
+	public void each_HotEnable_mode_tweens_its_object_after_its_delay()
 	{
 		HotEnable[] h = null;
 		Host.Build(() => h = new[] { HotEnable.Do.move, HotEnable.Do.movefrom, HotEnable.Do.scale, HotEnable.Do.fade, HotEnable.Do.rotation }.Select(d =>

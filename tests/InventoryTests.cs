@@ -91,7 +91,7 @@ static class Inv
 public class InventoryTests : World
 {
 	[Fact]
-	public void J18_opening_hands_out_pending_drops_makes_the_cards_and_switches_panels()
+	public void opening_hands_out_pending_drops_makes_the_cards_and_switches_panels()
 	{
 		var gm = Inv.Boot(new[] { 3, 5 }, new[] { 7 });
 		gm.fakeloot = 2;
@@ -130,7 +130,7 @@ public class InventoryTests : World
 	}
 
 	[Fact]
-	public void J19_a_drop_adds_an_id_near_ilvl_and_shows_its_picture_for_1_5_s_unless_the_bag_is_full()
+	public void a_drop_adds_an_id_near_ilvl_and_shows_its_picture_for_1_5_s_unless_the_bag_is_full()
 	{
 		var gm = Inv.Boot();
 		gm.ilvl = 15;
@@ -155,7 +155,7 @@ public class InventoryTests : World
 	}
 
 	[Fact]
-	public void J22_leaving_writes_the_cards_money_and_stats_saves_and_loads_Earth()
+	public void leaving_writes_the_cards_money_and_stats_saves_and_loads_Earth()
 	{
 		Host.AddScene("Earth", () => { });
 		var gm = Inv.Boot(new[] { 1, 2 }, new[] { 3 });
@@ -180,7 +180,7 @@ public class InventoryTests : World
 	}
 
 	[Fact]
-	public void J24_a_loot_critter_picked_by_touch_follows_the_hit_inside_ZONE_and_released_goes_to_the_bag()
+	public void a_loot_critter_picked_by_touch_follows_the_hit_inside_ZONE_and_released_goes_to_the_bag()
 	{
 		var gm = Inv.Boot();
 		Inv.Build();

@@ -49,7 +49,7 @@ static class Level
 public class LevelTests : World
 {
 	[Fact]
-	public void J25_Start_spawns_each_at_its_point_and_finish_makes_one_end_screen()
+	public void Start_spawns_each_at_its_point_and_finish_makes_one_end_screen()
 	{
 		var e = Level.Make(l => { l.create_car = l.create_player = l.create_boss = true; l.bot = new[] { Level.Fighter("bot", true) }; l.bot_nombre = 2; l.invoke_finish = 2; });
 		GameManager.me.inlevel = 1;
@@ -72,7 +72,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J26_a_touch_arms_the_picked_object_and_moves_hit_pos_a_swipe_flags_for_0_1s()
+	public void a_touch_arms_the_picked_object_and_moves_hit_pos_a_swipe_flags_for_0_1s()
 	{
 		var e = Level.Make(l =>
 		{
@@ -105,7 +105,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J32_a_ready_player_shot_wins_the_duel_once_a_bot_shot_hurts()
+	public void a_ready_player_shot_wins_the_duel_once_a_bot_shot_hurts()
 	{
 		var e = Level.Make(l =>
 		{
@@ -146,7 +146,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J32_hit_player_change_cam_pos_and_a_gamepad_Start()
+	public void hit_player_change_cam_pos_and_a_gamepad_Start()
 	{
 		var e = Level.Make(l =>
 		{
@@ -175,7 +175,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J33_the_gallery_spawns_on_time_hides_the_car_and_finishes_at_60s()
+	public void the_gallery_spawns_on_time_hides_the_car_and_finishes_at_60s()
 	{
 		var e = Level.Make(l =>
 		{
@@ -202,7 +202,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void J33_runtime_respawns_a_gone_target_auto_destroy_removes_it_after_3s()
+	public void runtime_respawns_a_gone_target_auto_destroy_removes_it_after_3s()
 	{
 		pechecanard g = null;
 		Level.Make(l =>

@@ -6,7 +6,7 @@ using Xunit;
 public class LookTests : World
 {
 	[Fact]
-	public void J14_fast_button_wires_the_look_screen_and_Use_puts_on_masks_and_weight()
+	public void fast_button_wires_the_look_screen_and_Use_puts_on_masks_and_weight()
 	{
 		var gm = Scenes.Boot();
 		fast_button fb = null;

@@ -7,7 +7,7 @@ using Xunit;
 public class LootTests : World
 {
 	[Fact]
-	public void J16_Generation_makes_7_tiers_per_sprite_priced_named_ranked_and_ilvl_rising_every_10()
+	public void Generation_makes_7_tiers_per_sprite_priced_named_ranked_and_ilvl_rising_every_10()
 	{
 		var spr = new List<Sprite> { new Sprite(), new Sprite(), new Sprite() };
 		Generation g = null;
@@ -41,7 +41,7 @@ public class LootTests : World
 	}
 
 	[Fact]
-	public void J17_GenerationGameMan_puts_its_prefabs_into_the_GameManager_slots()
+	public void GenerationGameMan_puts_its_prefabs_into_the_GameManager_slots()
 	{
 		var gm = Scenes.Boot();
 		var old = gm.weapon[1].iam = Host.Prefab("old");

@@ -68,7 +68,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void J6_the_grid_has_40_levels_with_score_stars_and_locks()
+	public void the_grid_has_40_levels_with_score_stars_and_locks()
 	{
 		Boot();
 		var map = GameObject.Find("Map").transform;
@@ -86,7 +86,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void J7_buttons_send_their_action_to_the_menu()
+	public void buttons_send_their_action_to_the_menu()
 	{
 		var gm = Boot();
 		Ui.Press("fb"); Ui.Press("tw"); Ui.Press("gv");
@@ -141,7 +141,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void J8_pages_turn_with_the_map_and_a_half_second_lock()
+	public void pages_turn_with_the_map_and_a_half_second_lock()
 	{
 		var gm = ThreeOfEach();
 		var m = Shop(gm, true);
@@ -166,7 +166,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void J9_buy_needs_the_money_and_boost_stops_at_10()
+	public void buy_needs_the_money_and_boost_stops_at_10()
 	{
 		var gm = ThreeOfEach();
 		gm.car[1].atk = 9;

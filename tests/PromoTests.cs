@@ -33,7 +33,7 @@ public class PromoTests : World
 	static string reply;
 
 	[Fact]
-	public void J13_promo_takes_the_server_config_or_keeps_its_defaults()
+	public void promo_takes_the_server_config_or_keeps_its_defaults()
 	{
 		// No promo server answers: its requests go to a closed port on this machine.
 		WWW.proxy = new WebProxy("http://127.0.0.1:9");

@@ -12,7 +12,7 @@ public class SaveTests : World
 		J(g.car.Concat(g.perso).Concat(g.weapon).Select(s => (s.igot, s.atk, s.def, s.speed, s.level, s.nitro))) });
 
 	[Fact]
-	public void J2_the_next_start_loads_every_saved_value_and_without_a_save_keeps_the_prefab()
+	public void the_next_start_loads_every_saved_value_and_without_a_save_keeps_the_prefab()
 	{
 		var prefab = Scenes.GameManagerPrefab();
 		prefab.GetComponent<GameManager>().money = 1234;
@@ -32,7 +32,7 @@ public class SaveTests : World
 	}
 
 	[Fact]
-	public void J3_a_sprite_goes_through_the_type_table_and_reads_back_equal()
+	public void a_sprite_goes_through_the_type_table_and_reads_back_equal()
 	{
 		Make<ES2Init>();
 		var tex = new Texture2D(8, 8);

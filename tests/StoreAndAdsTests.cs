@@ -16,7 +16,7 @@ public class StoreAndAdsTests : World
 	}
 
 	[Fact]
-	public void J4_the_store_owns_nothing_so_Menu_offers_it_and_an_unpaid_purchase_unlocks_nothing()
+	public void the_store_owns_nothing_so_Menu_offers_it_and_an_unpaid_purchase_unlocks_nothing()
 	{
 		var gm = BootStore();
 		Menu menu = null;
@@ -32,7 +32,7 @@ public class StoreAndAdsTests : World
 	}
 
 	[Fact]
-	public void J4_a_paid_result_owns_every_item_sets_the_money_and_saves()
+	public void a_paid_result_owns_every_item_sets_the_money_and_saves()
 	{
 		var gm = BootStore();
 		AndroidInAppPurchaseManager.ActionProductPurchased(new BillingResult(0, "paid", new GooglePurchaseTemplate { SKU = "new.all" }));
@@ -43,7 +43,7 @@ public class StoreAndAdsTests : World
 	}
 
 	[Fact]
-	public void J5_levels_and_the_inventory_load_ads_and_an_ending_shows_one_at_most_once_a_minute()
+	public void levels_and_the_inventory_load_ads_and_an_ending_shows_one_at_most_once_a_minute()
 	{
 		Scenes.Boot();
 		var end = Host.Prefab("Canvas_end");

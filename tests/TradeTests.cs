@@ -7,7 +7,7 @@ using Xunit;
 public class TradeTests : World
 {
 	[Fact]
-	public void J20_dragging_cards_buys_sells_and_equips_within_money_and_room()
+	public void dragging_cards_buys_sells_and_equips_within_money_and_room()
 	{
 		var gm = Inv.Boot(new[] { 4, 5 }, new[] { 2 });
 		gm.money = 1000;
@@ -47,7 +47,7 @@ public class TradeTests : World
 	}
 
 	[Fact]
-	public void J21_two_cards_in_the_craft_slots_make_the_result_and_taking_it_uses_them_up()
+	public void two_cards_in_the_craft_slots_make_the_result_and_taking_it_uses_them_up()
 	{
 		var gm = Inv.Boot(new[] { 10, 13, 2 });
 		var v = Inv.Build();
@@ -71,7 +71,7 @@ public class TradeTests : World
 	}
 
 	[Fact]
-	public void J23_Draggable_moves_a_card_before_the_first_card_right_of_where_it_is_dropped()
+	public void Draggable_moves_a_card_before_the_first_card_right_of_where_it_is_dropped()
 	{
 		Transform row = null;
 		Host.Build(() =>

@@ -4,7 +4,7 @@ using Xunit;
 public class UseTests : World
 {
 	[Fact]
-	public void J34_an_armed_trigger_checks_money_scores_with_combo_and_loads_its_scene()
+	public void an_armed_trigger_checks_money_scores_with_combo_and_loads_its_scene()
 	{
 		var e = Level.Make(l => l.create_player = true);
 		Host.Seconds(0.3f);
@@ -37,7 +37,7 @@ public class UseTests : World
 	}
 
 	[Fact]
-	public void J34_auto_start_applies_each_set_effect_after_its_delay()
+	public void auto_start_applies_each_set_effect_after_its_delay()
 	{
 		var e = Level.Make(l => l.create_player = true);
 		Host.Seconds(0.3f);
@@ -71,7 +71,7 @@ public class UseTests : World
 	}
 
 	[Fact]
-	public void J34_Active_On_End_applies_its_effects_once_when_the_level_ends()
+	public void Active_On_End_applies_its_effects_once_when_the_level_ends()
 	{
 		var e = Level.Make();
 		Host.Seconds(0.3f);

@@ -5,7 +5,7 @@ using Xunit;
 public class WeaponTests : World
 {
 	[Fact]
-	public void J28_a_ready_sword_hits_once_per_swing_and_Missiles_fly_at_fireRate_and_hurt_what_they_reach()
+	public void a_ready_sword_hits_once_per_swing_and_Missiles_fly_at_fireRate_and_hurt_what_they_reach()
 	{
 		Basic_anim a = null, b = null;
 		Weapon gun = null;
