@@ -482,9 +482,6 @@ ES2.Save(item.level,  i.ToString() + "levelcar");
 			
 			
 			
-			ES2.Save(item.igot, i.ToString() + "igotperso");
-			
-			
 			ES2.Save(item.igot,  i.ToString() + "igotperso");
 			ES2.Save(item.atk,  i.ToString() + "atkperso");
 			ES2.Save(item.def,  i.ToString() + "defperso");		

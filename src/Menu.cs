@@ -313,7 +313,7 @@ public class Menu : MonoBehaviour {
 	}
 	
 	
-	void createGridMenu(float largeurBT,float hauteurBT,float nbCol,float nbBt,float bx,float by,float page){
+	void createGridMenu(float largeurBT,float hauteurBT,float nbCol,float nbBt,float bx,float by,float offset){
 		
 		int columns = int.Parse(nbCol.ToString());
 		
@@ -325,7 +325,7 @@ public class Menu : MonoBehaviour {
 			GameObject button = Instantiate(obj_bouton,new Vector3(p_x,p_y,0),Quaternion.identity);
 			
 			
-			button.name = (i+1+page).ToString();
+			button.name = (i+1+offset).ToString();
 			
 			button.transform.SetParent(Map.transform);
 			
